@@ -1,9 +1,6 @@
 using System;
 using System.Windows.Forms;
-using wFormElements;
-using wfOfficeLoader;
 using System.Threading;
-using wFormPowerTools.Properties;
 using Microsoft.SmartDevice.Connectivity;
 
 

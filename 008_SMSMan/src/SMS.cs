@@ -3,11 +3,6 @@ using System.Collections.Generic;
 
 namespace SMSMan
 {
-    public enum SMSDirection
-    {
-        Sent,Received
-    }
-
     //Holds the data for individual SMSs.
     public class SMS : IComparable 
     {

@@ -7,12 +7,6 @@ using System.IO;
 
 namespace SMSMan
 {
-    public class SMSList
-    {
-        public List<SMS> smsList { get; set; }
-        public List<Recipient> recList { get; set; }
-    }
-
     public static class SMSReader
     {
         static XName Name = XName.Get("Name");
@@ -111,7 +105,7 @@ namespace SMSMan
 
             foreach (var element in elements)
             {
-                var itemElements = from e in elements.Elements("Items")
+                var itemElements = from e in element.Elements("Items")
                                    where e.Attribute(Name).Value.Equals("Conversation")
                                    select e;
 
@@ -241,6 +235,21 @@ namespace SMSMan
             //If the recipient is not already in the recipient list, create a new recipient
             rList.Add(ric);      
             return rList.Count - 1;
+        }
+
+        /// <summary>
+        /// Reads SMS's from the given backup file.
+        /// </summary>
+        /// <param name="path">Path to the backup file</param>
+        /// <returns></returns>
+        public static SMSList ExtractSMSFromBackupFile(string path)
+        {
+            using (StreamReader reader = new StreamReader(path))
+            {
+                // Loads from the underlying stream so the XML declaration decides the encoding.
+                XDocument xDocument = XDocument.Load(reader.BaseStream);
+                return ExtractSMS(xDocument);
+            }
         }
 
         /// <summary>

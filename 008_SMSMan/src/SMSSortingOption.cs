@@ -1,10 +1,11 @@
 namespace SMSMan
 {
-/// <summary>
-/// Orders offered for displaying messages.
-/// </summary>
-public enum SMSSortingOption
-{
-    SortByConversation, SortByTimeDesending
-}
+    /// <summary>
+    /// Values are fixed integers, so existing numbers should stay stable if they are persisted.
+    /// </summary>
+    public enum SMSSortingOption
+    {
+        SortByConversation = 0,
+        SortByTimeDesending = 1
+    }
 }

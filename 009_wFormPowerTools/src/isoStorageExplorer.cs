@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Microsoft.SmartDevice.Connectivity;
-using wfProgram;
 using System.IO;
 
 namespace wFormPowerTools
