@@ -179,7 +179,7 @@ namespace PhoneTools.Tests
             w.Write((ushort)224);
             w.Write((ushort)0x2102);
             w.Write((ushort)0x10B);
-            w.Write(new byte[94]);
+            w.Write(new byte[90]);
             w.Write(16);
             for (int i = 0; i < 16; i++)
             {
@@ -248,6 +248,18 @@ namespace PhoneTools.Tests
         public static void Click(object control, string handler)
         {
             Call(control, handler, null, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Puts the control on a shown form, as the main window does.
+        /// </summary>
+        public static T Show<T>(T control) where T : Control
+        {
+            var form = new Form { Width = 1100, Height = 600 };
+            form.Controls.Add(control);
+            form.Show();
+            Application.DoEvents();
+            return control;
         }
 
         public static void Pump(Func<bool> done, int milliseconds = 10000)
