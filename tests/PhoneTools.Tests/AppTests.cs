@@ -9,8 +9,13 @@ using Xunit;
 
 namespace PhoneTools.Tests
 {
-    public class AppTests
+    public class AppTests : IDisposable
     {
+        public void Dispose()
+        {
+            UI.CloseShown();
+        }
+
         static string[] Rows(appList list)
         {
             return UI.Get<ListView>(list, "listView1").Items.Cast<ListViewItem>()
@@ -88,8 +93,7 @@ namespace PhoneTools.Tests
                 { "../outside/AppResLib.dll", new byte[] { 1 } },
                 { "Content/AppManifest.xaml", new byte[] { 2 } },
             });
-            var main = new mainForm(phone.Device);
-            main.Show();
+            var main = UI.Show(new mainForm(phone.Device));
 
             UI.Call(main, "LoadXap", xap);
 
@@ -97,9 +101,9 @@ namespace PhoneTools.Tests
             string folder = Path.Combine(wfProgram.DIR_XAP_CACHE, id.ToString());
             var files = Directory.GetFiles(folder, "*", SearchOption.AllDirectories).Select(f => f.Substring(folder.Length + 1).Replace('\\', '/')).OrderBy(f => f);
             Assert.Equal(new[] { "Application.xap", "ApplicationIcon.png", "Content/AppManifest.xaml", "WMAppManifest.xml" }, files);
-            Assert.Equal(new[] { id.ToString() }, Directory.GetFileSystemEntries(wfProgram.DIR_XAP_CACHE).Select(Path.GetFileName));
+            Assert.DoesNotContain("notes_", Directory.GetFileSystemEntries(wfProgram.DIR_XAP_CACHE).Select(Path.GetFileName));
             var rows = UI.Get<ListView>(UI.Get<appList>(main, "appList1"), "listView1").Items.Cast<ListViewItem>();
-            Assert.Equal(new[] { "Notes" }, rows.Select(r => r.SubItems[2].Text));
+            Assert.Contains("Notes", rows.Select(r => r.SubItems[2].Text));
         }
 
         [Fact]

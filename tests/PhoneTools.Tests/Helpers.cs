@@ -250,16 +250,31 @@ namespace PhoneTools.Tests
             Call(control, handler, null, EventArgs.Empty);
         }
 
+        static readonly List<Form> _shown = new List<Form>();
+
         /// <summary>
-        /// Puts the control on a shown form, as the main window does.
+        /// Puts the control on a shown form, as the main window does (a form is shown itself).
         /// </summary>
         public static T Show<T>(T control) where T : Control
         {
-            var form = new Form { Width = 1100, Height = 600 };
-            form.Controls.Add(control);
+            var form = control as Form ?? new Form { Width = 1100, Height = 600 };
+            if (form != control)
+                form.Controls.Add(control);
             form.Show();
             Application.DoEvents();
+            _shown.Add(form);
             return control;
+        }
+
+        /// <summary>
+        /// Closes what the test showed, on the test's own thread.
+        /// </summary>
+        public static void CloseShown()
+        {
+            foreach (Form form in _shown)
+                form.Close();
+            _shown.Clear();
+            Application.DoEvents();
         }
 
         public static void Pump(Func<bool> done, int milliseconds = 10000)

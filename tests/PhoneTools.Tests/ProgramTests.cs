@@ -10,8 +10,13 @@ using Xunit;
 
 namespace PhoneTools.Tests
 {
-    public class ProgramTests
+    public class ProgramTests : IDisposable
     {
+        public void Dispose()
+        {
+            UI.CloseShown();
+        }
+
         static void OnOwnThread(ThreadStart test)
         {
             Exception failure = null;
@@ -87,7 +92,7 @@ namespace PhoneTools.Tests
                         listed.AddRange(UI.Get<ListView>(apps, "listView1").Items.Cast<ListViewItem>().Select(item => item.SubItems[2].Text));
                     }));
                 }
-                main.Invoke((Action)main.Close);
+                main.Invoke((Action)(() => { main.Hide(); main.Close(); }));
             });
             user.Start();
             OnOwnThread(() => UI.Call(typeof(Program), "Main"));

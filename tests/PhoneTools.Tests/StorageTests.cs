@@ -7,8 +7,13 @@ using Xunit;
 
 namespace PhoneTools.Tests
 {
-    public class StorageTests
+    public class StorageTests : IDisposable
     {
+        public void Dispose()
+        {
+            UI.CloseShown();
+        }
+
         static string Tree(TreeNodeCollection nodes)
         {
             return string.Join(",", nodes.Cast<TreeNode>().Select(n => n.Text + (n.Nodes.Count > 0 ? "(" + Tree(n.Nodes) + ")" : "")));
@@ -106,8 +111,7 @@ namespace PhoneTools.Tests
             Guid reader = Guid.Parse(stdGuids.JalvoZa);
             Catalog.Add(reader, "Reader", null);
             phone.Install(reader, "manual.pdf");
-            var main = new mainForm(phone.Device);
-            main.Show();
+            var main = UI.Show(new mainForm(phone.Device));
             var pdf = UI.Get<isoStorageExplorer>(main, "isoStorageExplorerPdf");
             var tree = UI.Get<TreeView>(pdf, "treeView1");
             Assert.Equal("Manage pdf files on your device", UI.Get<Label>(pdf, "labelTitle").Text);
