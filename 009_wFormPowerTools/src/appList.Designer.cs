@@ -106,7 +106,6 @@ namespace wFormPowerTools
             this.xapData1.Font = new System.Drawing.Font("Segoe UI", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.xapData1.Location = new System.Drawing.Point(350, 3);
             this.xapData1.Name = "xapData1";
-            this.xapData1.Size = new System.Drawing.Size(502, 277);
             this.xapData1.TabIndex = 2;
             this.xapData1.Visible = false;
             // 
