@@ -6,9 +6,11 @@ cd "$(dirname "$0")"
 dotnet build PhoneTools.slnx -c Release -nologo -v q || { echo "0 passed, 1 failed"; exit 1; }
 
 export MONO_IOMAP=all
-export XDG_DATA_HOME="$(mktemp -d)"
+scratch="$(mktemp -d)"
+trap 'rm -rf "$scratch"' EXIT
+export XDG_DATA_HOME="$scratch/data" TMPDIR="$scratch"
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
-out="$(mktemp)"
+out="$scratch/out.txt"
 timeout 1800 xvfb-run -a mono "$runner" tests/PhoneTools.Tests/bin/Release/PhoneTools.Tests.dll -parallel none -noappdomain | tee "$out"
 code=$?
 
