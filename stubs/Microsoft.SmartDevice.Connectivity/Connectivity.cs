@@ -198,7 +198,8 @@ namespace Microsoft.SmartDevice.Connectivity
     }
 
     /// <summary>
-    /// Paths are relative to the store root, with backslashes.
+    /// Paths are relative to the store root, with backslashes; a full device path inside the
+    /// store is taken as it is.
     /// </summary>
     public class RemoteIsolatedStorageFile
     {
@@ -214,6 +215,8 @@ namespace Microsoft.SmartDevice.Connectivity
         string DevicePath(string path)
         {
             path = path.Trim('\\');
+            if (("\\" + path + "\\").StartsWith(_devicePath + "\\", StringComparison.OrdinalIgnoreCase))
+                return "\\" + path;
             return path == "" ? _devicePath : _devicePath + "\\" + path;
         }
 

@@ -110,23 +110,23 @@ namespace PhoneTools.Tests
             var phone = new Phone();
             Guid reader = Guid.Parse(stdGuids.JalvoZa);
             Catalog.Add(reader, "Reader", null);
-            phone.Install(reader, "manual.pdf");
+            phone.Install(reader, "manual.pdf", "books/novel.pdf");
             var main = UI.Show(new mainForm(phone.Device));
             var pdf = UI.Get<isoStorageExplorer>(main, "isoStorageExplorerPdf");
             var tree = UI.Get<TreeView>(pdf, "treeView1");
             Assert.Equal("Manage pdf files on your device", UI.Get<Label>(pdf, "labelTitle").Text);
-            Assert.Equal("manual.pdf", Tree(tree.Nodes));
+            Assert.Equal("books(novel.pdf),manual.pdf", Tree(tree.Nodes));
 
             string upload = Path.Combine(Temp.Dir(), "guide.pdf");
             File.WriteAllText(upload, "%PDF");
             UI.Call(UI.Get<fileInfo>(pdf, "fileInfo1"), "UploadFile", upload);
-            Assert.Equal("guide.pdf,manual.pdf", Tree(tree.Nodes));
+            Assert.Equal("books(novel.pdf),guide.pdf,manual.pdf", Tree(tree.Nodes));
 
             Select(pdf, "manual.pdf");
             UI.Answer(DialogResult.Yes);
             UI.Click(UI.Get<fileInfo>(pdf, "fileInfo1"), "buttonDelete_Click");
             Assert.Equal(new[] { "guide.pdf" }, Directory.GetFiles(phone.Store(reader)).Select(Path.GetFileName));
-            Assert.Equal("guide.pdf", Tree(tree.Nodes));
+            Assert.Equal("books(novel.pdf),guide.pdf", Tree(tree.Nodes));
         }
 
         [Fact]
