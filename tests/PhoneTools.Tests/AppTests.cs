@@ -16,10 +16,14 @@ namespace PhoneTools.Tests
             UI.CloseShown();
         }
 
+        static string Row(ListViewItem item)
+        {
+            return item.SubItems[2].Text + "|" + item.Group.Name + "|" + (item.ImageIndex > 0 ? "icon" : "default");
+        }
+
         static string[] Rows(appList list)
         {
-            return UI.Get<ListView>(list, "listView1").Items.Cast<ListViewItem>()
-                .Select(i => i.SubItems[2].Text + "|" + i.Group.Name + "|" + (i.ImageIndex > 0 ? "icon" : "default")).ToArray();
+            return UI.Get<ListView>(list, "listView1").Items.Cast<ListViewItem>().Select(Row).ToArray();
         }
 
         [Fact]
@@ -38,14 +42,9 @@ namespace PhoneTools.Tests
             phone.Install(unknown);
             UI.Click(list, "buttonRefresh_Click");
 
-            var expected = new[] { "Notes|groupHomeBrew|icon", "Catalog app|groupMarketPlace|icon", "Application data not found|groupHomeBrew|default" };
-            var byId = new[] { homebrew, market, unknown };
-            var rows = UI.Get<ListView>(list, "listView1").Items.Cast<ListViewItem>().ToList();
-            for (int i = 0; i < 3; i++)
-            {
-                var row = rows.Single(r => r.SubItems[1].Text == byId[i].ToString());
-                Assert.Equal(expected[i], row.SubItems[2].Text + "|" + row.Group.Name + "|" + (row.ImageIndex > 0 ? "icon" : "default"));
-            }
+            var rows = UI.Get<ListView>(list, "listView1").Items.Cast<ListViewItem>();
+            Assert.Equal(new[] { "Notes|groupHomeBrew|icon", "Catalog app|groupMarketPlace|icon", "Application data not found|groupHomeBrew|default" },
+                new[] { homebrew, market, unknown }.Select(id => Row(rows.Single(r => r.SubItems[1].Text == id.ToString()))));
         }
 
         [Fact]
