@@ -109,8 +109,7 @@ namespace Microsoft.SmartDevice.Connectivity
         public RemoteApplication GetApplication(Guid productId)
         {
             var app = new RemoteApplication(this, productId);
-            if (!Directory.Exists(app.InstallFolder))
-                throw new FileNotFoundException("Application " + productId + " is not installed");
+            app.Installed();
             return app;
         }
 
@@ -151,7 +150,7 @@ namespace Microsoft.SmartDevice.Connectivity
         internal string InstallFolder { get { return _device.Map(@"\Applications\Install\" + ProductID); } }
         internal string StoreFolder { get { return _device.Map(@"\Applications\Data\" + ProductID + @"\Data\IsolatedStore"); } }
 
-        string Installed()
+        internal string Installed()
         {
             string folder = InstallFolder;
             if (!Directory.Exists(folder))
