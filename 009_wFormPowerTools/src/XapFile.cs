@@ -135,10 +135,21 @@ namespace wFormPowerTools
 
             // Extracts into a folder named after AppName, reads the manifest to learn the product
             // GUID, then renames the folder to that GUID. Any cached folder already under that
-            // GUID is deleted first, because Directory.Move fails if the target exists.
-            string extractedPath = ExtractFile(file, AppName);
-            
-            ReadManifest(extractedPath);
+            // GUID is deleted first, because Directory.Move fails if the target exists. When the
+            // extraction or the manifest fails, the extraction folder is removed and the load fails.
+            try
+            {
+                string extractedPath = ExtractFile(file, AppName);
+
+                if (!ReadManifest(extractedPath))
+                    throw new InvalidDataException("WMAppManifest.xml not found in " + file);
+            }
+            catch
+            {
+                if (Directory.Exists(FilePath))
+                    Directory.Delete(FilePath, true);
+                throw;
+            }
 
             var DestFilePath = Path.Combine(wFormPowerTools.wfProgram.DIR_XAP_CACHE, Guid.ToString());
 

@@ -181,6 +181,7 @@ namespace wFormPowerTools
 
         private void buttonReselect_Click(object sender, EventArgs e)
         {
+            fileInfo1.Init(_FileManager, _device, _data, null);
         }
     }
 }

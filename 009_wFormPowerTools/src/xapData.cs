@@ -458,22 +458,20 @@ namespace wFormPowerTools
 
     
         /// <summary>
-        /// Lookup errors are swallowed. A null result leaves the panel, buttons and _appOnDevice as
-        /// they were.
+        /// Lookup errors are swallowed: a failed lookup, like a null result, counts as not on the
+        /// device and hides the panel.
         /// </summary>
         internal void InitAdvanced(Guid prodId)
         {
+            RemoteApplication application = null;
             try
             {
-                RemoteApplication application = _device.GetApplication(prodId);
-                if (application != null)
-                {
-                    InitAdvanced(application);
-                }
+                application = _device.GetApplication(prodId);
             }
             catch
             {
             }
+            InitAdvanced(application);
         }
 
         /// <summary>

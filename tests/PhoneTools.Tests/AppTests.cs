@@ -106,6 +106,26 @@ namespace PhoneTools.Tests
         }
 
         [Fact]
+        public void FailedXapLoadLeavesNoFolderInTheCache()
+        {
+            var phone = new Phone();
+            string folder = Temp.Dir(), broken = Path.Combine(folder, "broken.xap"), bare = Path.Combine(folder, "bare.xap");
+            File.WriteAllText(broken, "not a zip");
+            using (var zip = System.IO.Compression.ZipFile.Open(bare, System.IO.Compression.ZipArchiveMode.Create))
+                zip.CreateEntry("Notes.dll");
+            var main = UI.Show(new mainForm(phone.Device));
+
+            foreach (string xap in new[] { broken, bare })
+            {
+                UI.Call(main, "LoadXap", xap);
+                Assert.StartsWith("Error loading " + xap + ": ", UI.Get<Label>(main, "labelState").Text);
+            }
+
+            var names = Directory.GetFileSystemEntries(wfProgram.DIR_XAP_CACHE).Select(Path.GetFileName);
+            Assert.DoesNotContain(names, n => n.EndsWith("_") || n == Guid.Empty.ToString());
+        }
+
+        [Fact]
         public void DetailsResolveTheLocalizedTitleAndFollowTheDevice()
         {
             var phone = new Phone();
@@ -155,6 +175,25 @@ namespace PhoneTools.Tests
             UI.Pump(() => !busy.Visible);
             Assert.False(File.Exists(saved));
             Assert.True(Directory.Exists(phone.Store(id)));
+        }
+
+        [Fact]
+        public void SelectingAnAppNotOnTheDeviceHidesItsDeviceButtons()
+        {
+            var phone = new Phone();
+            Guid installed = Guid.NewGuid(), cached = Guid.NewGuid();
+            new XapFile(Xap.Make(Temp.Dir(), "notes.xap", installed, "Notes"));
+            new XapFile(Xap.Make(Temp.Dir(), "game.xap", cached, "Game"));
+            phone.Install(installed);
+            var list = UI.Show(new appList());
+            list.InitFromCache(phone.Device);
+            var rows = UI.Get<ListView>(list, "listView1").Items.Cast<ListViewItem>().ToList();
+            var panel = UI.Get<Panel>(UI.Get<xapData>(list, "xapData1"), "panelOnDevice");
+
+            rows.Single(r => r.SubItems[1].Text == installed.ToString()).Selected = true;
+            Assert.True(panel.Visible);
+            rows.ForEach(r => r.Selected = r.SubItems[1].Text == cached.ToString());
+            Assert.False(panel.Visible);
         }
 
         [Fact]

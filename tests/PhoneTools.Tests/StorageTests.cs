@@ -105,6 +105,23 @@ namespace PhoneTools.Tests
         }
 
         [Fact]
+        public void SelectRootUploadsIntoTheStoreRoot()
+        {
+            Guid id;
+            isoStorageExplorer explorer;
+            var phone = WithNotes(out id, out explorer);
+            var details = UI.Get<fileInfo>(explorer, "fileInfo1");
+            Select(explorer, "notes/a.txt");
+
+            UI.Click(explorer, "buttonReselect_Click");
+            Assert.Equal("isolated storage root", UI.Get<Label>(details, "labelDetails").Text);
+            string upload = Path.Combine(Temp.Dir(), "top.txt");
+            File.WriteAllText(upload, "top");
+            UI.Call(details, "UploadFile", upload);
+            Assert.Equal("top", File.ReadAllText(Path.Combine(phone.Store(id), "top.txt")));
+        }
+
+        [Fact]
         public void PdfTabManagesTheReadersFiles()
         {
             var phone = new Phone();
