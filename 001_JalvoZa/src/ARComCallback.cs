@@ -1,3 +1,4 @@
+using JalvoZa.Resources;
 using System;
 using System.Windows;
 using System.Windows.Resources;

@@ -172,7 +172,7 @@ namespace JalvoZa
 				// We need to escape any '#' symbol in the file path, else JalvoZa will treat it as 
 				// an anchor (page 1) in the doc and will not open the doc.
 
-				string base64EncodedPath = HttpUtility.UrlEncode(filePath);
+				string base64EncodedPath = System.Net.HttpUtility.UrlEncode(filePath);
 
 				// Opens the viewer with the encoded path in the query string, which the Navigating
 				// redirect in App does not match.

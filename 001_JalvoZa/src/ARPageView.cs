@@ -14,6 +14,7 @@ using Microsoft.Phone;
 using Microsoft.Phone.Controls;
 using Microsoft.Phone.InteropServices;
 using GCHandleType = System.Runtime.InteropServices.GCHandleType;
+using GCHandle = System.Runtime.InteropServices.GCHandle;
 using JalvoZa;
 using Microsoft.Phone.Shell;
 using System.Linq;
@@ -80,8 +81,8 @@ namespace JalvoZa
             }
 
             /// <summary>
-            /// The finalizer only frees the pinned handles; destroySurface nulls them so a later
-            /// call skips the Free.
+            /// The finalizer only frees the pinned handles; destroySurface frees only allocated
+            /// ones, so a later call skips the Free.
             /// </summary>
             ~SLSurface()
             {
@@ -90,15 +91,13 @@ namespace JalvoZa
 
             internal void destroySurface()
             {
-                if (mGchPixels != null)
+                if (mGchPixels.IsAllocated)
                   {
                    mGchPixels.Free();
-                   mGchPixels=null;
                   }
-                if (mGchBitmapPixels != null)
+                if (mGchBitmapPixels.IsAllocated)
                  {
                    mGchBitmapPixels.Free();
-                   mGchBitmapPixels=null;
                  }
             }
 
@@ -139,7 +138,7 @@ namespace JalvoZa
                     Fill = new SolidColorBrush(filledColor),
                     Data = new RectangleGeometry()
                     {
-                        Rect = new Rect(xMin, yMin, xMax, yMax)
+                        Rect = new Rect(new Point(xMin, yMin), new Point(xMax, yMax))
                     }
                 };
 
@@ -212,7 +211,7 @@ namespace JalvoZa
         private double mMaxScale;
         private double mMinScale;
 
-        internal nint mARWin = IntPtr.Zero;
+        internal IntPtr mARWin = IntPtr.Zero;
 
         private ScaleTransform mImageScaleTransform;
         private BitmapCache mBitmapCache;
@@ -347,6 +346,9 @@ namespace JalvoZa
             mPanDetectTimer.Interval = TimeSpan.FromMilliseconds(300);
             mPanDetectTimer.Tick += new EventHandler(showUIElems);
             mPanDetectTimer.Stop();
+
+            // The scroller, with the canvas and the surface in it, is shown in this control.
+            LayoutRoot.Children.Add(mScrollViewer);
         }
 
         //Called when the mScrollViewer has completed loading
@@ -477,11 +479,11 @@ namespace JalvoZa
                     mPageHeightArray = new double[mNumPages];
                     mgchPageWidthArray = 
                         GCHandle.Alloc(mPageWidthArray, GCHandleType.Pinned);
-                    nint ptrPageWidthArray = mgchPageWidthArray.AddrOfPinnedObject();
+                    IntPtr ptrPageWidthArray = mgchPageWidthArray.AddrOfPinnedObject();
 
                     mgchPageHeightArray = 
                         GCHandle.Alloc(mPageHeightArray, GCHandleType.Pinned);
-                    nint ptrPageHeightArray = mgchPageHeightArray.AddrOfPinnedObject();
+                    IntPtr ptrPageHeightArray = mgchPageHeightArray.AddrOfPinnedObject();
 
                     mARComInterface.getPageSizes(mNumPages,
                                                          ptrPageWidthArray,
@@ -525,16 +527,14 @@ namespace JalvoZa
                 mSurface = null;
             }
 
-            if (mgchPageWidthArray != null)
+            if (mgchPageWidthArray.IsAllocated)
             {
                 mgchPageWidthArray.Free();
-                mgchPageWidthArray = null;
             }
 
-            if (mgchPageHeightArray != null)
+            if (mgchPageHeightArray.IsAllocated)
             {
                 mgchPageHeightArray.Free();
-                mgchPageHeightArray = null;
             }
 
             // Clearing these two fields makes the guard checks in the event handlers return early

@@ -1,3 +1,4 @@
+using JalvoZa.Resources;
 namespace JalvoZa
 {
     /// <summary>

@@ -92,9 +92,10 @@ namespace AdvancedConfig
                 if (colorValue != value)
                 {
                     colorValue = value;
-                    // The change is raised under ColorCode, the string form of this field. No
-                    // notification names ColorValue.
+                    // The change is raised under ColorCode and Color, the forms of this field that
+                    // are shown. No notification names ColorValue.
                     NotifyPropertyChanged("ColorCode");
+                    NotifyPropertyChanged("Color");
                 }
             }
         }
@@ -109,6 +110,7 @@ namespace AdvancedConfig
                 // at 0. This setter raises the notification even when the value is unchanged.
                 colorValue = int.Parse(value.Substring(1), NumberStyles.HexNumber);
                 NotifyPropertyChanged("ColorCode");
+                NotifyPropertyChanged("Color");
             }
         }
 
@@ -126,6 +128,7 @@ namespace AdvancedConfig
                 // back into the same A, R, G and B.
                 colorValue = (value.A << 24) | (value.R << 16) | (value.G << 8) | value.B;
                 NotifyPropertyChanged("ColorCode");
+                NotifyPropertyChanged("Color");
             }
         }
 

@@ -74,9 +74,7 @@ namespace AdvancedConfig
             }
             else
             {
-                // An invalid code leaves the colour unchanged but does not disable OK, so OK
-                // follows the name alone.
-                ButtonOK.IsEnabled = ColorDisplayName.Text.Length > 0;
+                ButtonOK.IsEnabled = false;
             }
         }
 

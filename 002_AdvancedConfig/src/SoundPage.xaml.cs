@@ -92,6 +92,7 @@ namespace AdvancedConfig
             {
                 selectedSoundFileName = soundEventKey.GetStringValue("Sound", selectedSoundFileName);
                 initialVolume = soundEventKey.GetIntegerValue("InitVol", initialVolume);
+                CheckBoxSoundVolume.IsChecked = soundEventKey.GetIntegerValue("InitVol", -1) != -1;
                 soundEventKey.Close();
             }
             if (selectedSoundFileName == string.Empty)
@@ -145,7 +146,8 @@ namespace AdvancedConfig
                 else if (sound.FileName != "*none*")
                 {
                     MediaPlayer.Stop();
-                    MediaPlayer.Play(Song.FromUri(sound.Name, new Uri(sound.FileName)));
+                    // The device path, e.g. "\Windows\x.wma", is not a URI: pass it as a file URI.
+                    MediaPlayer.Play(Song.FromUri(sound.Name, new Uri("file:///" + sound.FileName.TrimStart('\\').Replace('\\', '/'))));
                 }
             }
         }

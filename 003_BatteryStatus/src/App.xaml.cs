@@ -77,6 +77,22 @@ namespace BatteryStatus
             }
         }
 
+        // Create the frame; the first page comes from the manifest's DefaultTask
+        private void InitializePhoneApplication()
+        {
+            if (phoneApplicationInitialized)
+                return;
+
+            // RootVisual is set only after the first navigation, in CompleteInitializePhoneApplication.
+            RootFrame = new PhoneApplicationFrame();
+            RootFrame.Navigated += new NavigatedEventHandler(CompleteInitializePhoneApplication);
+
+            // Handle navigation failures
+            RootFrame.NavigationFailed += new NavigationFailedEventHandler(RootFrame_NavigationFailed);
+
+            phoneApplicationInitialized = true;
+        }
+
         // Set the root visual once the first page has been shown
         private void CompleteInitializePhoneApplication(object sender, NavigationEventArgs e)
         {

@@ -95,6 +95,7 @@ namespace BatteryStatus
                 return;
             }
             playTimer.Start();
+            playing = true;
         }
     }
 }

@@ -472,6 +472,9 @@ namespace BatteryStatus
         // Check for updates
         public void CheckForUpdates()
         {
+            // Each check starts from an empty list, so showToast reports this check's result.
+            update.Clear();
+
             // The file's first line is the version, and each following line is one new-feature
             // item.
             string urlname = "http://updates.example/BatteryStatus/version.txt"; // Point to version file

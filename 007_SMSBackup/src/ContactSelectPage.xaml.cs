@@ -38,7 +38,7 @@ namespace SMSBackup
             };
         }
 
-        private void TextBlock_Tap(object sender, GestureEventArgs e)
+        private void TextBlock_Tap(object sender, System.Windows.Input.GestureEventArgs e)
         {
             // The choice goes back to the previous page through the shared "recipient" state key.
             // It is null if nothing is selected.

@@ -410,6 +410,7 @@ namespace SMSBackup
 		private void FinishImportContacts(object sender, ContactsSearchEventArgs e)
 		{
 			AppGlobals.Contacts = e.Results.ToArray();
+			OnEndGetContacts();
 			//開始匯入簡訊
 			BeginImportSMS(false);
 		}
@@ -446,7 +447,7 @@ namespace SMSBackup
 					var inner = e.Error.InnerException;
 					if (!string.IsNullOrEmpty(inner.StackTrace))
 					{
-						details = inner.StackTrace.Length > 50 ? inner.StackTrace.Substring(0, 50) + "..." : e.Error.StackTrace;
+						details = inner.StackTrace.Length > 50 ? inner.StackTrace.Substring(0, 50) + "..." : inner.StackTrace;
 					}
 				}
 				MessageBox.Show(AppResources.Error_Import + ", " + e.Error.Message + (details == null ? string.Empty : ("\n\n" + details)));
