@@ -35,6 +35,7 @@ namespace SMSBackup
             var culture = new CultureInfo(DisplayLanguages[SMSSetting.Instance.DisplayLanguage]);
             Thread.CurrentThread.CurrentCulture = culture;
             Thread.CurrentThread.CurrentUICulture = culture;
+            AppResources.Culture = culture; // also for texts made on worker threads (MainViewModel.LoadSMS)
 
             // Standard Silverlight initialization
             InitializeComponent();

@@ -53,7 +53,7 @@ namespace SMSBackup.Core
             {
                 foreach (var m in messages)
                 {
-                    writer.WriteLine(m.Time + "; " + m.Direction + "; \"" + m.Content + "\"; " + string.Join(";", m.Recipients.Select(r => r.DisplayName).ToArray()));
+                    writer.WriteLine(m.Time + "; " + (m.Direction == SMSDirection.Receive ? "Received" : "Sent") + "; \"" + m.Content + "\"; " + string.Join(";", m.Recipients.Select(r => r.DisplayName).ToArray()));
                 }
             }
         }
