@@ -12,7 +12,6 @@ namespace BatteryStatus
     {
         private static GlobalLoading instance;
         private ProgressIndicator indicator;
-        private bool isLoading;
 
         public static GlobalLoading Instance
         {
@@ -28,12 +27,10 @@ namespace BatteryStatus
         {
             get
             {
-                return isLoading;
+                return indicator != null && indicator.IsVisible;
             }
             set
             {
-                isLoading = value;
-
                 if (indicator == null)
                     indicator = new ProgressIndicator() { IsIndeterminate = true };
                 indicator.IsVisible = value;
