@@ -5,8 +5,9 @@ namespace JalvoZa
 {
     /// <summary>
     /// The rendering engine of JalvoZaDLL.dll, as ARPageView calls it. The engine is outside this
-    /// project; App registers it with ComBridge before any page is built. The two interface ids
-    /// must be the ones the engine was built with.
+    /// project; App registers it with ComBridge before any page is built. The two interface ids,
+    /// the method order of both interfaces and the values of alChooser must be the ones the engine
+    /// was built with.
     /// </summary>
     [ComImport, Guid("A7574A7C-CB3A-4C41-8A3E-8F189062D308"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IARComInterface

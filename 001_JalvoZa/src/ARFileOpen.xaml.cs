@@ -50,6 +50,10 @@ namespace JalvoZa
 
 			textBlockListTitle.Text = strings.IDS_DOCUMENTS;
 
+			// The list is the app's root: a viewer left below it is not returned to with Back.
+			while (NavigationService.CanGoBack)
+				NavigationService.RemoveBackEntry();
+
 			// Get the list of files
 			displayFileList();
 		}

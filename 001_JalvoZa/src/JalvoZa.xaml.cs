@@ -148,11 +148,13 @@ namespace JalvoZa
 
         /// <summary>
         /// Ends the viewer: late callbacks and timers see mExitApplication, the engine window is
-        /// destroyed, and the next activation starts from defaults.
+        /// destroyed, App no longer saves this viewer's state, and the next activation starts from
+        /// defaults.
         /// </summary>
         private void leaveViewer()
         {
             mExitApplication = true;
+            App.setJalvoZaReference(null);
             if (mPageView != null)
             {
                 mPageView.destroyPageView();
