@@ -27,9 +27,8 @@ namespace SMSMan
             foreach (var e in elements)
             {
                 var rec = new Recipient() { PhoneNumber = e.Attribute(XName.Get("r")).Value };
-                // Numbers are normalised here, before the blank check below. An empty number
-                // ends-with-matches every known recipient, so it takes the last one's number. The
-                // fallback below only applies while rList is empty.
+                // Numbers are normalised here, before the blank check below. An empty number stays
+                // empty, so the fallback below gives it the previous message's number.
                 GetInternationalPhoneNumber( rList,  ref rec);
                 var RSMS = new SMS()
                 {
@@ -66,7 +65,7 @@ namespace SMSMan
         /// A number without "+" takes the international form of a known recipient that ends with
         /// it, so "345" becomes "+12345" if "+12345" was seen earlier. Only earlier messages count,
         /// so a national number seen first stays separate. Every match is checked and the last one
-        /// wins.
+        /// wins. An empty number stays empty.
         /// </summary>
         private static void GetInternationalPhoneNumber(List<Recipient> rList, ref Recipient rec)
         {
@@ -74,7 +73,7 @@ namespace SMSMan
 
             if (rec.PhoneNumber.StartsWith("00")) rec.PhoneNumber = "+" + rec.PhoneNumber.Substring(2);
 
-            if (!rec.PhoneNumber.StartsWith("+"))
+            if (!rec.PhoneNumber.StartsWith("+") && rec.PhoneNumber != "")
             {
                 foreach (var existingRec in rList)
                 {

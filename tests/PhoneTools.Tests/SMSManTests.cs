@@ -58,13 +58,15 @@ namespace PhoneTools.Tests
             string path = Write("<l>" +
                 "<s r=\"+49 151 1\" d=\"0\" t=\"2015-07-24T10:00:00\">first</s>" +
                 "<s r=\"1511\" d=\"1\" t=\"2015-07-24T10:01:00\">second</s>" +
-                "<s r=\"0049 2\" d=\"1\" t=\"2015-07-24T10:02:00\">third</s></l>");
+                "<s r=\"0049 2\" d=\"1\" t=\"2015-07-24T10:02:00\">third</s>" +
+                "<s r=\"\" d=\"0\" t=\"2015-07-24T10:03:00\">no number</s></l>");
 
             SMSList list = SMSReader.ExtractSMSFromBackupFile(path, false);
 
-            Assert.Equal(new[] { SMSDirection.Sent, SMSDirection.Received, SMSDirection.Received }, list.smsList.Select(s => s.Direction).ToArray());
+            Assert.Equal(new[] { SMSDirection.Sent, SMSDirection.Received, SMSDirection.Received, SMSDirection.Sent }, list.smsList.Select(s => s.Direction).ToArray());
             Assert.Equal(new[] { "+491511", "+492" }, list.recList.Select(r => r.PhoneNumber));
             Assert.Equal(new[] { "first", "second" }, list.recList[0].smsList.Select(s => s.Content));
+            Assert.Equal(new[] { "third", "no number" }, list.recList[1].smsList.Select(s => s.Content));
             Assert.Equal(new DateTime(2015, 7, 24, 10, 1, 0), list.smsList[1].Time);
         }
 
