@@ -53,12 +53,12 @@ namespace wFormPowerTools
             // Get the response
             try
             {
-                WebResponse response = request.GetResponse();
-                StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8);
-                string responseData = reader.ReadToEnd();
-
-                reader.Close();
-                response.Close();
+                string responseData;
+                using (WebResponse response = request.GetResponse())
+                using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+                {
+                    responseData = reader.ReadToEnd();
+                }
 
                 return ParseXml(responseData, appId, true);
             }
@@ -74,11 +74,6 @@ namespace wFormPowerTools
             if (!Directory.Exists(cachePath))
                 Directory.CreateDirectory(cachePath);
 
-            // The raw response is written before parsing, so the cache keeps it even when it is
-            // not valid XML.
-            File.WriteAllText(Path.Combine(cachePath, "marketplace.xml"), xmlContent);
-
-
             XmlDocument xmlDoc = null;
             try
             {
@@ -91,6 +86,10 @@ namespace wFormPowerTools
             {
                 throw new InvalidRequestException();
             }
+
+            // The response is cached only once it has loaded as XML, so a bad answer is fetched
+            // again on the next load.
+            File.WriteAllText(Path.Combine(cachePath, "marketplace.xml"), xmlContent);
 
             XmlNamespaceManager namespaceManager;
             try
@@ -141,13 +140,11 @@ namespace wFormPowerTools
 
                 // Call web service
 
-                WebResponse response = request.GetResponse();
-                imageStream = response.GetResponseStream();
-
-                imageData = ReadImage(imageStream);
-
-                imageStream.Close();
-                response.Close();
+                using (WebResponse response = request.GetResponse())
+                using (imageStream = response.GetResponseStream())
+                {
+                    imageData = ReadImage(imageStream);
+                }
 
                 // Write the data stream to the file
                 using (writer = new BinaryWriter((new StreamWriter(ImagePath, false).BaseStream)))

@@ -121,8 +121,9 @@ namespace wFormPowerTools
             try
             {
                 // A null or missing Icon makes Path.Combine or FromFile throw, which lands on the
-                // default icon.
-                imageList1.Images.Add(Image.FromFile(Path.Combine(_app.FilePath, _app.Icon )));
+                // default icon. The list gets a copy, so the file is closed again.
+                using (Image icon = Image.FromFile(Path.Combine(_app.FilePath, _app.Icon )))
+                    imageList1.Images.Add(new Bitmap(icon));
                 item.ImageIndex = imageList1.Images.Count - 1;
             }
             catch

@@ -71,9 +71,16 @@ namespace wFormPowerTools
             // With no subscriber, nothing happens and the status line is left unchanged.
             if (OnRequestIsolatedStorage != null)
             {
-                // The text must parse as a Guid, and there is no try block here.
-                XapFile f = new XapFile(System.Guid.Parse(textAppId.Text));
-                OnRequestIsolatedStorage(f);
+                // The text must parse as a Guid; an error goes to the status line.
+                try
+                {
+                    XapFile f = new XapFile(System.Guid.Parse(textAppId.Text));
+                    OnRequestIsolatedStorage(f);
+                }
+                catch (Exception ex)
+                {
+                    labelState.Text = "Error: " + errorsDictionary.GetErrorDescription(ex.Message);
+                }
             }
         }
 

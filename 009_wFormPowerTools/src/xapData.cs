@@ -40,6 +40,10 @@ namespace wFormPowerTools
             {
                 components.Dispose();
             }
+            if (disposing && refreshTimer != null)
+            {
+                refreshTimer.Dispose();
+            }
             base.Dispose(disposing);
         }
         private void InitializeComponent()
@@ -343,7 +347,8 @@ namespace wFormPowerTools
                 {
                     // The icon path is relative to the package folder. Any failure, such as a
                     // missing file or a bad image, falls back to the built-in picture.
-                    pictureBox1.Image = Image.FromFile(Path.Combine(data.FilePath, data.Icon));
+                    using (Image icon = Image.FromFile(Path.Combine(data.FilePath, data.Icon)))
+                        pictureBox1.Image = new Bitmap(icon);
                 }
                 catch
                 {
@@ -442,12 +447,22 @@ namespace wFormPowerTools
         }
 
         /// <summary>
-        /// Same call as the install branch of UpdateApp, but it skips the lookup for an existing
-        /// copy and sets no status message.
+        /// Same call as the install branch of UpdateApp, after an installed copy is removed with
+        /// its data. Errors go to the status line, and the busy state is always cleared.
         /// </summary>
         private void InstallApp()
         {
-            _device.InstallApplication(_data.Guid, Guid.Empty, _data.Genre, "ApplicationIcon.png", Path.Combine(_data.FilePath, "Application.xap"));
+            try
+            {
+                if (_device.IsApplicationInstalled(_data.Guid))
+                    _device.GetApplication(_data.Guid).Uninstall();
+                _device.InstallApplication(_data.Guid, Guid.Empty, _data.Genre, "ApplicationIcon.png", Path.Combine(_data.FilePath, "Application.xap"));
+                StatusMessage = "Application installed correctly!";
+            }
+            catch (Exception ex)
+            {
+                StatusMessage = "Error installing application: " + errorsDictionary.GetErrorDescription(ex.Message);
+            }
             IsBusy = false;
         }
 
@@ -512,9 +527,16 @@ namespace wFormPowerTools
 
         /// <summary>
         /// Re-queries the device by product guid and does nothing before Init has set the data.
+        /// The timer fires on a pool thread, so the work is passed to the UI thread.
         /// </summary>
         internal void InitAdvancedTimer(object nullable)
         {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new wfProgram.oDelegate(InitAdvancedTimer), nullable);
+                return;
+            }
+
             if (_data != null)
             {
                 InitAdvanced(_data.Guid);

@@ -113,16 +113,22 @@ namespace Microsoft.SmartDevice.Connectivity
             return app;
         }
 
+        public bool IsApplicationInstalled(Guid productId)
+        {
+            return Directory.Exists(new RemoteApplication(this, productId).InstallFolder);
+        }
+
         /// <summary>
-        /// Installing over an installed app replaces it and starts it with an empty store.
+        /// Installing over an installed app fails, as on a phone; a new install starts with an
+        /// empty store.
         /// </summary>
         public RemoteApplication InstallApplication(Guid productId, Guid instanceId, string genre, string iconPath, string xapPackage)
         {
             var app = new RemoteApplication(this, productId);
             if (!File.Exists(xapPackage))
                 throw new FileNotFoundException(xapPackage);
-            if (Directory.Exists(app.InstallFolder))
-                app.Uninstall();
+            if (IsApplicationInstalled(productId))
+                throw new IOException("Application " + productId + " is already installed");
             app.UpdateApplication(genre, iconPath, xapPackage);
             Directory.CreateDirectory(app.StoreFolder);
             return app;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using wFormPowerTools;
 using Xunit;
@@ -71,6 +72,9 @@ namespace PhoneTools.Tests
 
             Assert.True(new MarketplaceAccess().saveApplicationData(id));
             Assert.False(new MarketplaceAccess().saveApplicationData(Guid.NewGuid()));
+            Guid busy = Guid.NewGuid();
+            File.WriteAllText(Path.Combine(Catalog.Folder, busy + ".xml"), "<html>try later");
+            Assert.Equal("Application data not found", new XapFile(busy).Name);
 
             string cache = Path.Combine(wfProgram.DIR_XAP_CACHE, id.ToString());
             Assert.Equal(Xap.Png(), File.ReadAllBytes(Path.Combine(cache, "ApplicationIcon.png")));
@@ -143,7 +147,11 @@ namespace PhoneTools.Tests
             Assert.False(UI.Get<Button>(details, "buttonKill").Enabled);
 
             phone.Device.GetApplication(id).Launch();
-            UI.Call(details, "InitAdvancedTimer", 1);
+            int changedOn = 0;
+            UI.Get<Button>(details, "buttonKill").EnabledChanged += (s, e) => changedOn = Thread.CurrentThread.ManagedThreadId;
+            ThreadPool.QueueUserWorkItem(s => UI.Call(details, "InitAdvancedTimer", 1));
+            UI.Pump(() => changedOn != 0);
+            Assert.Equal(Thread.CurrentThread.ManagedThreadId, changedOn);
             Assert.False(UI.Get<Button>(details, "buttonLaunch").Enabled);
             Assert.True(UI.Get<Button>(details, "buttonKill").Enabled);
         }
@@ -173,8 +181,14 @@ namespace PhoneTools.Tests
 
             UI.Click(details, "buttonCleanInstall_Click");
             UI.Pump(() => !busy.Visible);
+            Assert.Equal("Application installed correctly!", state.Text);
             Assert.False(File.Exists(saved));
             Assert.True(Directory.Exists(phone.Store(id)));
+
+            phone.Device.Disconnect();
+            UI.Click(details, "buttonCleanInstall_Click");
+            UI.Pump(() => !busy.Visible);
+            Assert.StartsWith("Error installing application: ", state.Text);
         }
 
         [Fact]

@@ -180,6 +180,9 @@ namespace PhoneTools.Tests
             tab.OnRequestIsolatedStorage += app => requested = app;
             UI.Click(tab, "buttonGOToDebugIsolatedStorage_Click");
             Assert.Equal(id, requested.Guid);
+            UI.Get<TextBox>(tab, "textAppId").Text = "";
+            UI.Click(tab, "buttonGOToDebugIsolatedStorage_Click");
+            Assert.StartsWith("Error: ", state.Text);
         }
     }
 }
