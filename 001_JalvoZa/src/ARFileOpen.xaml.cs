@@ -152,13 +152,16 @@ namespace JalvoZa
 			int len = (int)src.Stream.Length;
 			// Too large a file is not copied, and the caller gets back the source path.
 			if (len > sIsoStore.AvailableFreeSpace)
+			{
+				src.Stream.Close();
 				return originalFilePath;
+			}
 			// One byte more than needed is allocated; only len bytes are written.
 			byte[] byteArray = new byte[len + 1];
 			src.Stream.Read(byteArray, 0, len);
-			IsolatedStorageFileStream isoFileStream = sIsoStore.CreateFile(newFileName);
-			isoFileStream.Write(byteArray, 0, len);
-			isoFileStream.Close();
+			src.Stream.Close();
+			using (IsolatedStorageFileStream isoFileStream = sIsoStore.CreateFile(newFileName))
+				isoFileStream.Write(byteArray, 0, len);
 			return getIsolatedStoragePathForFileName(newFileName);
 
 		}

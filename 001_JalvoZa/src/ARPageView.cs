@@ -68,7 +68,7 @@ namespace JalvoZa
                 Random r = new Random();
                 // The surface is filled with a random colour until the engine paints its first
                 // rectangle.
-                Int32 randomColor = r.Next(0, 0x00FFFFFF);
+                Int32 randomColor = unchecked((Int32)0xFF000000) | r.Next(0, 0x00FFFFFF);
                 for (int i = 0; i < mSurfaceWidth * mSurfaceHeight; i++)
                 {
 					 mWBitmap.Pixels[i] = randomColor;
@@ -566,6 +566,7 @@ namespace JalvoZa
             // The old image must be removed before ResizePageView adds the image of the new
             // surface.
             mCanvas.Children.Remove(mSurface.mImage);
+            mSurface.destroySurface();
             ResizePageView(newWidth, newHeight);
             // The same 1.5 factor is used here as for the new surface, so the engine and the
             // bitmap agree on size. Portrait 480 × 800 turned to 800 × 480 gives 1200 × 720.
@@ -713,8 +714,8 @@ namespace JalvoZa
                 return;
             }
             // The deltas are truncated to whole pixels. A move of 0.6 pixels counts as 0 and is
-            // not sent, but the stored position does not change either, so it is carried into the
-            // next move.
+            // not sent; the stored position advances only by the sent deltas, so the fraction is
+            // carried into the next move.
             double deltaY = (int)(yPos - mLastScrollPosY);
             double deltaX = (int)(xPos - mLastScrollPosX);
             
@@ -735,8 +736,8 @@ namespace JalvoZa
                 // The image moves to the new viewport corner so the offscreen surface stays under
                 // the visible area; the engine has already redrawn it for this position.
                 setImagePosition(xPos, yPos);
-                mLastScrollPosY = yPos;
-                mLastScrollPosX = xPos;
+                mLastScrollPosY += deltaY;
+                mLastScrollPosX += deltaX;
 
                 if (canScrollDown())
                 {

@@ -10,19 +10,19 @@ namespace BatteryStatus
             System.Globalization.CultureInfo ci = System.Threading.Thread.CurrentThread.CurrentCulture;
             DayOfWeek fdow = ci.DateTimeFormat.FirstDayOfWeek;
                        
-            DateTime today = DateTime.Today;            
+            DateTime date = dt.Date;            
 
-            // Adding 7 keeps the remainder non-negative. With Monday first and today Thursday,
+            // Adding 7 keeps the remainder non-negative. With Monday first and dt a Thursday,
             // (7+4-1)%7=3, so three days back.
-            int diff = (7 + ((int)DateTime.Today.DayOfWeek - (int)fdow)) % 7;
-            return today.AddDays(-diff);
+            int diff = (7 + ((int)date.DayOfWeek - (int)fdow)) % 7;
+            return date.AddDays(-diff);
         }
 
         public static DateTime StartOfMonth(this DateTime dt)
         {
-            DateTime today = DateTime.Today;            
+            DateTime date = dt.Date;            
 
-            return new DateTime(today.Year, DateTime.Today.Month, 1);
+            return new DateTime(date.Year, date.Month, 1);
         }
     }
 }

@@ -412,10 +412,9 @@ namespace BatteryStatus
                 return;
             }
 
-            // Versions are compared as text, not numbers, so "4.10" sorts before "4.9" because '1'
-            // < '9'. A null version from an empty file sorts before any string and reports up to
-            // date.
-            if (string.Compare(update[0].version, toCompare) > 0)
+            // Versions are compared as numbers, so "4.10" is newer than "4.9". A null or empty
+            // version from an empty file reports up to date.
+            if (!string.IsNullOrEmpty(update[0].version) && new Version(update[0].version).CompareTo(new Version(toCompare)) > 0)
             {
                 string description = "";
 
@@ -446,7 +445,7 @@ namespace BatteryStatus
                 }
             }
             // Complement of the check above, so exactly one of the two branches runs.
-            if (string.Compare(update[0].version, toCompare) <= 0)
+            if (string.IsNullOrEmpty(update[0].version) || new Version(update[0].version).CompareTo(new Version(toCompare)) <= 0)
             {
                 test.Title = AppResources.updateUpToDate;
                 test.Message = AppResources.updateUpToDateMsg;

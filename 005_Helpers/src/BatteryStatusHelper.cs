@@ -28,7 +28,7 @@ namespace Helpers
 
         public static int getTimeLeft()
         {
-            return (int)Battery.GetBatteryAdvanced().BackupBatteryLifeTime;
+            return (int)Battery.GetBatteryAdvanced().BatteryLifeTime;
         }
 
         public static void launchBatterySaver()

@@ -186,7 +186,7 @@ namespace Helpers
                         // app manifest. If that element is missing, the outer catch swallows the
                         // failure and no email is composed.
                         email.Body = content + Environment.NewLine + "Battery Status Version: " + XDocument.Load("WMAppManifest.xml").Root.Element("App").Attribute("Version").Value + Environment.NewLine + "Phone: " + DeviceStatus.DeviceName;
-                        SafeDeleteFile(IsolatedStorageFile.GetUserStoreForApplication());
+                        using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication()) SafeDeleteFile(store);
                         email.Show();
                     }
                 }
@@ -200,7 +200,7 @@ namespace Helpers
             {
                 // Runs on every path, so a report that failed partway through processing is also
                 // removed.
-                SafeDeleteFile(IsolatedStorageFile.GetUserStoreForApplication());
+                using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication()) SafeDeleteFile(store);
             }
         }
 

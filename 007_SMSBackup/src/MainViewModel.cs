@@ -116,9 +116,9 @@ namespace SMSBackup
 		{
 			get
 			{
-				// Integer division plus one. 120 messages at 50 per page give 120 / 50 + 1 = 3
-				// pages, and the count is never below 1.
-				return Messages.Count / PageSize + 1;
+				// Rounded up. 120 messages at 50 per page give 3 pages, 100 give 2, and the count
+				// is never below 1.
+				return Math.Max(1, (Messages.Count + PageSize - 1) / PageSize);
 			}
 		}
 
@@ -186,6 +186,7 @@ namespace SMSBackup
 		}
 
 		private SMSFilter filter;
+		private int filterVersion;
 
 		public SMSFilter Filter
 		{
@@ -210,7 +211,7 @@ namespace SMSBackup
 			{
 				if (this.filter != null)
 				{
-					return string.Format("[{0}] {1}:{2}, {3}~{4}{5}", AppResources.Text_EnableFilter, AppResources.Text_Contact, filter.Recipient.DisplayName, filter.BeginTime.ToShortDateString(), filter.EndTime.ToShortDateString(), string.IsNullOrEmpty(filter.KeyWords) ? string.Empty : ", " + AppResources.Text_KeyWord + ":\"" + filter.KeyWords + "\"");
+					return string.Format("[{0}] {1}:{2}, {3}~{4}{5}", AppResources.Text_EnableFilter, AppResources.Text_Contact, (filter.Recipient ?? Recipient.All).DisplayName, filter.BeginTime.ToShortDateString(), filter.EndTime.ToShortDateString(), string.IsNullOrEmpty(filter.KeyWords) ? string.Empty : ", " + AppResources.Text_KeyWord + ":\"" + filter.KeyWords + "\"");
 				}
 				else
 				{
@@ -264,6 +265,7 @@ namespace SMSBackup
 		internal void ApplyFilterAsync()
 		{
 			OnBeginApplyFilter();
+			var version = ++filterVersion;
 			var worker = new BackgroundWorker();
 			worker.DoWork += (o, e) =>
 				{
@@ -301,16 +303,33 @@ namespace SMSBackup
 						query = query.Where(m => m.Time < filter.EndTime.Date.AddDays(1));
 					}
 					//內容
-                    query = query.Where(m => m.Content.Contains(filter.KeyWords));
+                    query = query.Where(m => m.Content.Contains(filter.KeyWords ?? string.Empty));
 					
 					e.Result = query.ToList();
 				};
 			worker.RunWorkerCompleted += (o, e) =>
 				{
 					// Runs on the thread that started the worker, so setting Messages and raising
-					// change events here happens there too.
-					this.Messages = e.Result as List<SMS>;
-					this.MessageStatus = 1;
+					// change events here happens there too. Only the newest call's outcome is used.
+					if (version != filterVersion)
+					{
+						return;
+					}
+					if (e.Error != null)
+					{
+						MessageBox.Show(e.Error.Message);
+						// A failed filter keeps the list already shown, and only an empty view is
+						// marked as failed.
+						if (this.Messages == null || this.Messages.Count == 0)
+						{
+							this.MessageStatus = -1;
+						}
+					}
+					else
+					{
+						this.Messages = e.Result as List<SMS>;
+						this.MessageStatus = 1;
+					}
 					OnEndApplyFilter();
 				};
 			worker.RunWorkerAsync();

@@ -47,6 +47,7 @@ namespace SMSBackup.Controls
 			// animated scopes.
 			_closed.Completed += _closed_Completed;
 			_opened = Open.Storyboard;
+			_opened.Completed += _opened_Completed;
 
 		}
 
