@@ -414,7 +414,8 @@ namespace BatteryStatus
 
             // Versions are compared as numbers, so "4.10" is newer than "4.9". A null or empty
             // version from an empty file reports up to date.
-            if (!string.IsNullOrEmpty(update[0].version) && new Version(update[0].version).CompareTo(new Version(toCompare)) > 0)
+            bool isNewer = !string.IsNullOrEmpty(update[0].version) && new Version(update[0].version).CompareTo(new Version(toCompare)) > 0;
+            if (isNewer)
             {
                 string description = "";
 
@@ -445,7 +446,7 @@ namespace BatteryStatus
                 }
             }
             // Complement of the check above, so exactly one of the two branches runs.
-            if (string.IsNullOrEmpty(update[0].version) || new Version(update[0].version).CompareTo(new Version(toCompare)) <= 0)
+            if (!isNewer)
             {
                 test.Title = AppResources.updateUpToDate;
                 test.Message = AppResources.updateUpToDateMsg;
