@@ -14,7 +14,7 @@ server=$!
 trap 'kill $server' EXIT
 export MONO_IOMAP=all http_proxy="http://127.0.0.1:$port"
 if [ -n "${DISPLAY:-}" ]; then
-  mono 009_wFormPowerTools/bin/Release/wFormPowerTools.exe
+  mono wFormPowerTools/bin/Release/wFormPowerTools.exe
 else
-  xvfb-run -a mono 009_wFormPowerTools/bin/Release/wFormPowerTools.exe
+  xvfb-run -a mono wFormPowerTools/bin/Release/wFormPowerTools.exe
 fi
