@@ -48,7 +48,7 @@ namespace wFormPowerTools
         
         private void debug_Load(object sender, EventArgs e)
         {
-            textAppId.Text = "bc4f319a-9a9a-df11-a490-00237de2db9e";
+            textAppId.Text = stdGuids.JalvoZa;
         }
 
         private void buttonIdRemoteApp_Click(object sender, EventArgs e)
