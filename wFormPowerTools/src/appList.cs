@@ -53,8 +53,7 @@ namespace wFormPowerTools
 
             if (_AppList == null)
             {
-                Collection<RemoteApplication> a = _device.GetInstalledApplications();
-                _AppList = a.ToList();
+                _AppList = _device.GetInstalledApplications().ToList();
             }
 
             foreach(RemoteApplication app in _AppList)
@@ -102,8 +101,7 @@ namespace wFormPowerTools
 
         System.Windows.Forms.ListViewItem NewItem(RemoteApplication app)
         {
-            var AppId = app.ProductID.ToString();
-            return NewItem(AppId);
+            return NewItem(app.ProductID.ToString());
         }
         /// <summary>
         /// Building an XapFile per row may go to the marketplace when the cache folder lacks a
@@ -161,8 +159,7 @@ namespace wFormPowerTools
                     // details are then simply left out.
                     try
                     {
-                        RemoteApplication RApp = _device.GetApplication(productId);
-                        xapData1.InitAdvanced(RApp);
+                        xapData1.InitAdvanced(_device.GetApplication(productId));
                     }
                     catch (Exception){}
             }

@@ -148,13 +148,12 @@ namespace wFormPowerTools
             // node's Name, which is how a selection finds its file.
             int key = _allFiles.Count;
             _allFiles.Add(key, f);
-            return AddFile(baseNode, key, fName, (short)type);
+            return AddFile(baseNode, key, fName, type);
         }
 
         private TreeNode AddFile(TreeNodeCollection baseNode, int key, string name, short type)
         {
-            TreeNode result = baseNode.Add(key.ToString(), name, type, type);
-            return result;
+            return baseNode.Add(key.ToString(), name, type, type);
         }
 
         private void labelTitle_Click(object sender, EventArgs e)

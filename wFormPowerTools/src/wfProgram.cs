@@ -46,8 +46,7 @@ namespace wFormPowerTools
         public static string CalculateIsoStorePartialFolder(XapFile _app, RemoteFileInfo _info)
         {
             string devicePath = @"\Applications\Data\" + _app.Guid + @"\Data\IsolatedStore";
-            string strPartialRemoteFolder = _info.Name.Remove(0, devicePath.Length).Trim("\\".ToCharArray());
-            return strPartialRemoteFolder;
+            return _info.Name.Remove(0, devicePath.Length).Trim("\\".ToCharArray());
         }
 
         /// <summary>
