@@ -529,11 +529,11 @@ namespace wFormPowerTools
         /// Re-queries the device by product guid and does nothing before Init has set the data.
         /// The timer fires on a pool thread, so the work is passed to the UI thread.
         /// </summary>
-        internal void InitAdvancedTimer(object nullable)
+        internal void InitAdvancedTimer(object state)
         {
             if (this.InvokeRequired)
             {
-                this.BeginInvoke(new wfProgram.oDelegate(InitAdvancedTimer), nullable);
+                this.BeginInvoke(new wfProgram.oDelegate(InitAdvancedTimer), state);
                 return;
             }
 
@@ -548,20 +548,17 @@ namespace wFormPowerTools
             try
             {
                 _appOnDevice.Launch();
-                ShowError("Operation completed");
+                ShowResult("Operation completed");
             }
             catch (Exception ex)
             {
-                ShowError(errorsDictionary.GetErrorDescription(ex.Message));
+                ShowResult(errorsDictionary.GetErrorDescription(ex.Message));
             }
         }
 
-        /// <summary>
-        /// Success texts are shown here too, not only errors.
-        /// </summary>
-        private void ShowError(string p)
+        private void ShowResult(string message)
         {
-            labelErrorStart.Text = p;
+            labelErrorStart.Text = message;
         }
 
         private void buttonKill_Click(object sender, EventArgs e)
@@ -569,11 +566,11 @@ namespace wFormPowerTools
             try
             {
                 _appOnDevice.TerminateRunningInstances();
-                ShowError("Operation completed");
+                ShowResult("Operation completed");
             }
             catch (Exception ex)
             {
-                ShowError(errorsDictionary.GetErrorDescription(ex.Message));
+                ShowResult(errorsDictionary.GetErrorDescription(ex.Message));
             }
         }
 
@@ -587,11 +584,11 @@ namespace wFormPowerTools
                 try
                 {
                     _appOnDevice.Uninstall();
-                    ShowError("Operation completed");
+                    ShowResult("Operation completed");
                 }
                 catch (Exception ex)
                 {
-                    ShowError(errorsDictionary.GetErrorDescription(ex.Message));
+                    ShowResult(errorsDictionary.GetErrorDescription(ex.Message));
                 }
             }
         }
