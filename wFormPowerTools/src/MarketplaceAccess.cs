@@ -99,19 +99,19 @@ namespace wFormPowerTools
                 namespaceManager.AddNamespace("os", "http://a9.com/-/spec/opensearch/1.1/");
                 // Only direct children named "image" are handled. Each one overwrites
                 // ApplicationIcon.png, so the last one wins.
-                foreach (XmlNode node2 in xmlDoc.DocumentElement.ChildNodes)
+                foreach (XmlNode node in xmlDoc.DocumentElement.ChildNodes)
                 {
-                    switch (node2.Name)
+                    switch (node.Name)
                     {
                         case "image":
                             {
-                                string sImageId = node2.ChildNodes[0].InnerText;
+                                string sImageId = node.ChildNodes[0].InnerText;
                                 // The prefix is cut by length without checking it, e.g.
                                 // "urn:uuid:abc" becomes "abc". A text shorter than 9 characters
                                 // throws, and the method returns false.
-                                sImageId = string.Format(LinkImages, appId.ToString(), sImageId.Remove(0, "urn:uuid:".Length));
+                                string imageUrl = string.Format(LinkImages, appId.ToString(), sImageId.Remove(0, "urn:uuid:".Length));
                                 // The download result does not change the return value.
-                                SaveImage(sImageId, Path.Combine(cachePath, "ApplicationIcon.png"));
+                                SaveImage(imageUrl, Path.Combine(cachePath, "ApplicationIcon.png"));
                             }
                             break;
                     }
