@@ -142,7 +142,7 @@ namespace SMSMan
                         //Extract content
 
                             var textElement = (from e in messageElement.Elements("Property")
-                                               where e.Attribute(Name).Value.Equals(consts.CONENT_FIELD)
+                                               where e.Attribute(Name).Value.Equals(consts.CONTENT_FIELD)
                                                select e).FirstOrDefault();
 
                             if (textElement != null)

@@ -7,7 +7,7 @@ namespace SMSMan
     {
         //Backup File Constants
         public const string PHONE_NUMBER_FIELD = "0x3003001f";
-        public const string CONENT_FIELD = "0x37001f";
+        public const string CONTENT_FIELD = "0x37001f";
         public const string DIRECTION_FIELD = "0xe070003";
         public const string TIME_FIELD = "0x550040";
                
