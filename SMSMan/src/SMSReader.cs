@@ -30,7 +30,7 @@ namespace SMSMan
                 // Numbers are normalised here, before the blank check below. An empty number stays
                 // empty, so the fallback below gives it the previous message's number.
                 GetInternationalPhoneNumber( rList,  ref rec);
-                var RSMS = new SMS()
+                var sms = new SMS()
                 {
                     Content = e.Value,
                     Direction = e.Attribute(XName.Get("d")).Value == "1" ? SMSDirection.Received : SMSDirection.Sent,
@@ -48,15 +48,14 @@ namespace SMSMan
                     lastRecipient = rec.PhoneNumber;
                 }
           
-                smsList.Add(RSMS);
+                smsList.Add(sms);
                 // Must come after the number is final, because recipients are matched by exact
                 // PhoneNumber.
-                AddNewRecipients(rList, RSMS);
+                AddNewRecipients(rList, sms);
             }   
 
 
-            SMSList SMSlist = new SMSList() { smsList = smsList, recList = rList };
-            return SMSlist;
+            return new SMSList() { smsList = smsList, recList = rList };
 
 
         }
@@ -194,8 +193,7 @@ namespace SMSMan
                 }
 
             }
-            SMSList SMSlist = new SMSList() { smsList = smsList, recList = rList };
-            return SMSlist;
+            return new SMSList() { smsList = smsList, recList = rList };
         }
 
         /// <summary>
@@ -277,7 +275,7 @@ namespace SMSMan
         {
             using (StreamReader reader = new StreamReader(path))
             {
-                List<SMS> SMSList_ = new List<SMS>();
+                List<SMS> smsList = new List<SMS>();
                 XDocument xdoc = XDocument.Load(reader.BaseStream);
 
                 var elements = xdoc.Root.Elements("s");
@@ -286,18 +284,18 @@ namespace SMSMan
 
                 foreach (var e in elements)
                 {
-                    SMS SMS_ = new SMS();
+                    SMS sms = new SMS();
 
                     XAttribute time = e.Attribute("t");
                     XAttribute rec = e.Attribute("r");
                     XAttribute direc = e.Attribute("d");
 
                     // DateTime.Parse uses the current culture.
-                    if (time != null)  SMS_.Time = DateTime.Parse(time.Value);
+                    if (time != null)  sms.Time = DateTime.Parse(time.Value);
 
                     // The digit is cast to the enum, so 0 means Sent and 1 means Received. Other
                     // digits give unnamed values.
-                    if (direc != null) SMS_.Direction = (SMSDirection)int.Parse(direc.Value);
+                    if (direc != null) sms.Direction = (SMSDirection)int.Parse(direc.Value);
 
                     List<Recipient> rList = new List<Recipient>();
                 
@@ -308,16 +306,16 @@ namespace SMSMan
                         var rs = rec.Value.Split(';');  //recipients delimited by ';'
                         foreach (var r in rs)
                         {
-                            var rec_ = new Recipient() { PhoneNumber = r };
-                            rList.Add(rec_);
+                            var recipient = new Recipient() { PhoneNumber = r };
+                            rList.Add(recipient);
                         }
                     }
 
-                    SMS_.Content = e.Value;
-                    SMS_.Recipients = rList;
-                    SMSList_.Add(SMS_);       
+                    sms.Content = e.Value;
+                    sms.Recipients = rList;
+                    smsList.Add(sms);       
                 }
-                return SMSList_;
+                return smsList;
             }
             
         }
