@@ -354,12 +354,12 @@ namespace AdvancedConfig
 
             // Only AccentsDisplayName is checked for taken slots. The Accents keys under the
             // numbered themes are not read.
-            RegistryKey accendDisplayNameKey = Registry.LocalMachine.OpenSubKey(@"ControlPanel\Themes\AccentsDisplayName");
+            RegistryKey accentDisplayNameKey = Registry.LocalMachine.OpenSubKey(@"ControlPanel\Themes\AccentsDisplayName");
 
-            if (accendDisplayNameKey != null)
+            if (accentDisplayNameKey != null)
             {
-                List<string> valueNames = new List<string>(accendDisplayNameKey.GetValueNames());
-                accendDisplayNameKey.Close();
+                List<string> valueNames = new List<string>(accentDisplayNameKey.GetValueNames());
+                accentDisplayNameKey.Close();
 
                 // Finds the lowest non-negative number not used as a value name: with names "0",
                 // "1" and "3" the result is 2. A missing key gives 0.
