@@ -82,7 +82,7 @@ namespace AdvancedConfig
         {
             // The chooser can raise events during page construction, before OnNavigatedTo has
             // assigned accentColor.
-            if ((accentColor != null))
+            if (accentColor != null)
             {
                 SetAccentColor(ColorChooser.SelectedColor);
             }
@@ -90,7 +90,7 @@ namespace AdvancedConfig
 
         private void ColorChooser_SelectedColorChanged(object sender, TouchXperience.Controls.SelectedColorEventArgs e)
         {
-            if ((accentColor != null))
+            if (accentColor != null)
             {
                 SetAccentColor(ColorChooser.SelectedColor);
             }
@@ -141,7 +141,7 @@ namespace AdvancedConfig
         {
             // The code must be exactly '#' followed by eight hex digits, for example "#FF1BA1E2";
             // upper and lower case A-F are both accepted.
-            if (((ColorCode.Text.Length != 9) || ColorCode.Text[0] != '#'))
+            if (ColorCode.Text.Length != 9 || ColorCode.Text[0] != '#')
             {
                 return false;
             }
