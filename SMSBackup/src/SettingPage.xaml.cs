@@ -28,8 +28,7 @@ namespace SMSBackup
             this.LPLanguages.SelectedIndex = SMSSetting.Instance.DisplayLanguage;
             this.LPLanguages.SelectionChanged += (o, e) =>
             {
-                var index = this.LPLanguages.SelectedIndex;
-                SMSSetting.Instance.DisplayLanguage = index;
+                SMSSetting.Instance.DisplayLanguage = this.LPLanguages.SelectedIndex;
             };
 
             // Checked and Unchecked each write one fixed value, so the setting always follows the
