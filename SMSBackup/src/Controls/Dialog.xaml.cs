@@ -181,13 +181,13 @@ namespace SMSBackup.Controls
 						break;
 
 					case BUTTON_NEGATIVE:
-						if (buttonNegatvie_lastHander != null)
-							ButtonNegative.Click -= buttonNegatvie_lastHander;
+						if (buttonNegative_lastHandler != null)
+							ButtonNegative.Click -= buttonNegative_lastHandler;
 
 						if (handler != null)
 						{
 							ButtonNegative.Click += handler;
-							buttonNegatvie_lastHander = handler;
+							buttonNegative_lastHandler = handler;
 						}
 						break;
 				}
@@ -436,7 +436,7 @@ namespace SMSBackup.Controls
 		protected Button buttonNegative;
 		private RoutedEventHandler buttonPositive_lastHandler;
 		private RoutedEventHandler buttonNeutral_lastHandler;
-		private RoutedEventHandler buttonNegatvie_lastHander;
+		private RoutedEventHandler buttonNegative_lastHandler;
 		private Uri iconUri;
 		private DialogStatus status;
 	}
