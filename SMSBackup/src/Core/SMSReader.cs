@@ -19,7 +19,7 @@ namespace SMSBackup.Core
 
         // Property Name attributes that mark each message field in the phone's backup.
         private const string PHONE_NUMBER_FIELD = "0x3003001f";
-        private const string CONENT_FIELD = "0x37001f";
+        private const string CONTENT_FIELD = "0x37001f";
         private const string DIRECTION_FIELD = "0xe070003";
         private const string TIME_FIELD = "0x550040";
 
@@ -62,7 +62,7 @@ namespace SMSBackup.Core
                         var time = DateTime.FromFileTime(Convert.ToInt64(timeElement.Value, 16));
                         time = new DateTime(time.Year, time.Month, time.Day, time.Hour, time.Minute, time.Second);
 
-                        var textElement = Property(messageElement, CONENT_FIELD);
+                        var textElement = Property(messageElement, CONTENT_FIELD);
                         if (textElement == null)
                         {
                             continue;
