@@ -46,7 +46,7 @@ namespace Helpers
 
             int percent = getCharge();
             int voltage = getVoltage();
-            int t = percent;
+            int imagePercent = percent;
             bool charging = getACLine();
             // The first character of the localized text is upper-cased, so a lowercase resource
             // string still starts the title with a capital.
@@ -61,45 +61,45 @@ namespace Helpers
                 chargeState = AppResources.discharging;
             }
 
-            string apos = "/Background.png";
+            string imagePath = "/Background.png";
             // The "icons" setting must already exist. An indexer lookup on a missing key throws
             // rather than returning a default.
             string theme = "Images/" + settings["icons"] + "/";
-            string e;
+            string suffix;
             if (charging)
             {
-                e = "c.png";
+                suffix = "c.png";
             }
             else
             {
-                e = ".png";
+                suffix = ".png";
             }
             // Rounds to the nearest ten so only a small set of images is needed. For example, 44
             // gives 40, 45 gives 50 and 100 stays 100 (105 / 10 * 10). Values from 5 to 9 map to
             // 5, and anything lower maps to 0.
             if (percent >= 10)
             {
-                t = (((percent + 5) / 10) * 10);
+                imagePercent = (((percent + 5) / 10) * 10);
             }
             else
             {
                 if (percent < 10 && percent >= 5)
                 {
-                    t = 5;
+                    imagePercent = 5;
                 }
                 else
                 {
-                    t = 0;
+                    imagePercent = 0;
                 }
             }
             // Builds a path such as "Images/<icons>/50c.png" while charging or
-            // "Images/<icons>/50.png" on battery. An image must exist for every value of t and for
+            // "Images/<icons>/50.png" on battery. An image must exist for every value of imagePercent and for
             // both suffixes.
-            apos = theme + t + e;
+            imagePath = theme + imagePercent + suffix;
             var tileData = new StandardTileData
             {
                 Title = newTileTitle,
-                BackgroundImage = new Uri(apos, UriKind.Relative),
+                BackgroundImage = new Uri(imagePath, UriKind.Relative),
                 BackContent = newTileTitle,
                 BackTitle = chargeState
             };
