@@ -131,26 +131,26 @@ namespace Helpers
         /// </summary>
         public static void updateHistory(int percent,int voltage,bool charging) {
             System.DateTime dateNow = System.DateTime.Now;
-            bool b = true;
-            System.Collections.Generic.List<Helpers.HistoryStore> h = HistoryHelper.readHistoryFile();
-            if (h.Count == 0)
+            bool append = true;
+            System.Collections.Generic.List<Helpers.HistoryStore> history = HistoryHelper.readHistoryFile();
+            if (history.Count == 0)
             {
-                b = true;
+                append = true;
             }
             else
             {
                 // Only the last entry is checked, so this relies on the list being in
                 // chronological order, which append-only writes keep.
-                if (dateNow > h[h.Count - 1].Date.AddMinutes(1))
+                if (dateNow > history[history.Count - 1].Date.AddMinutes(1))
                 {
-                    b = true;
+                    append = true;
                 }
-                else { b = false; }
+                else { append = false; }
             }
-            if (b)
+            if (append)
             {
-                h.Add(new HistoryStore(System.DateTime.Now, percent, voltage, charging));
-                HistoryHelper.writeHistoryFile(h);
+                history.Add(new HistoryStore(System.DateTime.Now, percent, voltage, charging));
+                HistoryHelper.writeHistoryFile(history);
             }
         }
       
