@@ -102,10 +102,10 @@ namespace Helpers
         /// Arguments are in bytes and are stored as whole mebibytes by integer division. For
         /// example, 536870912 gives 512, and any remainder under 1 MiB is dropped.
         /// </summary>
-        public Memory(int u, int t)
+        public Memory(int avail, int total)
         {
-            this.AvailMemory = u / 1048576;
-            this.TotalMemory = t / 1048576;
+            this.AvailMemory = avail / 1048576;
+            this.TotalMemory = total / 1048576;
         }
 
         public int AvailMemory
