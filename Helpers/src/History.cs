@@ -17,7 +17,7 @@ namespace Helpers
         {
 
             string filePath = "history.dat";
-            List<HistoryStore> _history = new List<HistoryStore>();
+            List<HistoryStore> history = new List<HistoryStore>();
             using (IsolatedStorageFileStream isoStream = new IsolatedStorageFileStream(filePath, System.IO.FileMode.Open, isf))
             {
                 using (var src = new MemoryStream())
@@ -38,7 +38,7 @@ namespace Helpers
                         try
                         {
 
-                            _history.Add(new HistoryStore(
+                            history.Add(new HistoryStore(
                                 Convert.ToDateTime(br.ReadString(), ci),
                                 Convert.ToInt32(br.ReadString()),
                                 Convert.ToInt32(br.ReadString()),
@@ -50,7 +50,7 @@ namespace Helpers
 
                             // A record that fails to parse discards every entry read so far.
                             // Reading then continues from the current stream position.
-                            _history = new List<HistoryStore>();
+                            history = new List<HistoryStore>();
                         }
 
 
@@ -58,7 +58,7 @@ namespace Helpers
                     }
                 }
             }
-            return _history;
+            return history;
         }
 
         public static void writeHistoryFile(List<HistoryStore> hist)
