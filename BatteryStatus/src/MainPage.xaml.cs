@@ -387,7 +387,7 @@ namespace BatteryStatus
             // Hide progress
             GlobalLoading.Instance.IsLoading = false;
 
-            ToastPrompt test = new ToastPrompt()
+            ToastPrompt toast = new ToastPrompt()
             {
                 Foreground = new SolidColorBrush(Colors.White),
                 FontSize = 22,
@@ -396,7 +396,7 @@ namespace BatteryStatus
                 ImageSource = new BitmapImage(new Uri("ApplicationIcon.png", UriKind.RelativeOrAbsolute))
             };
 
-            test.Tap += new EventHandler<System.Windows.Input.GestureEventArgs>(toast_MouseLeftButtonDown);
+            toast.Tap += new EventHandler<System.Windows.Input.GestureEventArgs>(toast_Tap);
 
             // Version found
             string toCompare = XDocument.Load("WMAppManifest.xml").Root.Element("App").Attribute("Version").Value;
@@ -404,10 +404,10 @@ namespace BatteryStatus
             // Empty when no download succeeded, because only a successful download adds an entry.
             if (update.Count == 0)
             {
-                test.Title = AppResources.updateError;
-                test.Message = AppResources.updateErrorMsg;
+                toast.Title = AppResources.updateError;
+                toast.Message = AppResources.updateErrorMsg;
 
-                test.Show();
+                toast.Show();
 
                 return;
             }
@@ -448,10 +448,10 @@ namespace BatteryStatus
             // Complement of the check above, so exactly one of the two branches runs.
             if (!isNewer)
             {
-                test.Title = AppResources.updateUpToDate;
-                test.Message = AppResources.updateUpToDateMsg;
+                toast.Title = AppResources.updateUpToDate;
+                toast.Message = AppResources.updateUpToDateMsg;
 
-                test.Show();
+                toast.Show();
             }
         }
         private void toast_Completed(object sender, PopUpEventArgs<string, PopUpResult> e)
@@ -535,7 +535,7 @@ namespace BatteryStatus
             base.Dispatcher.BeginInvoke(showToast);
         }
         
-        public void toast_MouseLeftButtonDown(object sender, System.Windows.RoutedEventArgs e)
+        public void toast_Tap(object sender, System.Windows.RoutedEventArgs e)
         {
             Browse("http://forum.xda-developers.com/showthread.php?t=1328730");
         }
