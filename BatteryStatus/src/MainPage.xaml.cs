@@ -432,7 +432,7 @@ namespace BatteryStatus
 
                 newVersion = true;
                 TextBlockNewVersionTitle.Text = AppResources.updateNewVersion;
-                TextBlockFeatures.Text = AppResources.BatteryStatusNormal + " " + update[0].version.ToString(new CultureInfo("en-US")) + "\n" + AppResources.updateNewFeatures + "\n" + description;
+                TextBlockFeatures.Text = AppResources.BatteryStatusNormal + " " + update[0].version + "\n" + AppResources.updateNewFeatures + "\n" + description;
 
                 // Play bounce animation
                 RadAnimationSelector animationSelectorIn = RadAnimationManager.GetAnimationSelector(animatedGrid) as RadAnimationSelector;
