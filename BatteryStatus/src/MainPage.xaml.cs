@@ -635,9 +635,9 @@ namespace BatteryStatus
         private void Ellipse_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             // Play animation
-            RadAnimationSelector animationSelectorIn = RadAnimationManager.GetAnimationSelector(animatedGrid) as RadAnimationSelector;
+            RadAnimationSelector animationSelector = RadAnimationManager.GetAnimationSelector(animatedGrid) as RadAnimationSelector;
             // Slides the update panel back down to 800 over 0.4 s, the reverse of MoveAnimationIn.
-            RadAnimation currentAnimation = animationSelectorIn.SelectAnimation(animatedGrid, "MoveAnimationOut");
+            RadAnimation currentAnimation = animationSelector.SelectAnimation(animatedGrid, "MoveAnimationOut");
 
             if (currentAnimation != null)
             {
