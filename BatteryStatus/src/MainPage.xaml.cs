@@ -166,7 +166,7 @@ namespace BatteryStatus
 
         private void buttonPhoneInfo_Click(object sender, EventArgs e)
         {
-            // Navigate to Devices Page
+            // Navigate to PhoneInfo Page
             NavigationService.Navigate(new Uri("/PhoneInfo.xaml", UriKind.Relative));
         }
 
@@ -318,10 +318,10 @@ namespace BatteryStatus
 
                 if (Convert.ToBoolean(settings["phoneInfo"]) && !phoneInfo)
                 {
-                    ApplicationBarIconButton buttonDevices = new ApplicationBarIconButton(new Uri("/Images/phoneInfo.png", UriKind.Relative));
-                    buttonDevices.Text = AppResources.phoneInfo;
-                    buttonDevices.Click += new EventHandler(buttonPhoneInfo_Click);
-                    this.ApplicationBar.Buttons.Add(buttonDevices);
+                    ApplicationBarIconButton buttonPhoneInfo = new ApplicationBarIconButton(new Uri("/Images/phoneInfo.png", UriKind.Relative));
+                    buttonPhoneInfo.Text = AppResources.phoneInfo;
+                    buttonPhoneInfo.Click += new EventHandler(buttonPhoneInfo_Click);
+                    this.ApplicationBar.Buttons.Add(buttonPhoneInfo);
                 }
 
                 // Voltage
