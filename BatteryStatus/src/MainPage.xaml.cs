@@ -504,11 +504,10 @@ namespace BatteryStatus
             // dispatcher.
             if (e.Error == null)
             {
-                string updates = e.Result;
                 List<string> newItems = new List<string>();
                 string version = null;
 
-                using (StringReader textReader = new StringReader(updates))
+                using (StringReader textReader = new StringReader(e.Result))
                 {
                     string line;
                     bool setVersion = false; // First line will be version version
