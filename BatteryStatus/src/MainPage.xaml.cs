@@ -510,7 +510,7 @@ namespace BatteryStatus
                 using (StringReader textReader = new StringReader(e.Result))
                 {
                     string line;
-                    bool setVersion = false; // First line will be version version
+                    bool setVersion = false; // First line will be the version
 
                     // An empty response leaves version null and newItems empty.
                     while ((line = textReader.ReadLine()) != null)
