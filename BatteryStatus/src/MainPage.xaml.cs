@@ -267,8 +267,8 @@ namespace BatteryStatus
         {
             // Runs on every visit, including return from Settings, so the two optional buttons are
             // matched to the current settings each time.
-            bool history = false;
-            bool phoneInfo = false;
+            bool hasHistoryButton = false;
+            bool hasPhoneInfoButton = false;
 
             ApplicationBarIconButton buttonHistRemove = null;
             ApplicationBarIconButton buttonPhoneRemove = null;
@@ -276,25 +276,25 @@ namespace BatteryStatus
             try
             {
                 // Add/hide history button
-                foreach (ApplicationBarIconButton r in ApplicationBar.Buttons)
+                foreach (ApplicationBarIconButton button in ApplicationBar.Buttons)
                 {
                     // Buttons are found by their localized text, so these strings must stay unique
                     // among the bar buttons.
-                    if (r.Text == AppResources.historyButton)
+                    if (button.Text == AppResources.historyButton)
                     {
                         // hide if disabled
                         if (Convert.ToBoolean(settings["keepHistory"]))
-                            history = true;
+                            hasHistoryButton = true;
                         else
-                            buttonHistRemove = r;
+                            buttonHistRemove = button;
                     }
 
-                    if (r.Text == AppResources.phoneInfo)
+                    if (button.Text == AppResources.phoneInfo)
                     {
                         if (Convert.ToBoolean(settings["phoneInfo"]))
-                            phoneInfo = true;
+                            hasPhoneInfoButton = true;
                         else
-                            buttonPhoneRemove = r;
+                            buttonPhoneRemove = button;
                     }
                 }
 
@@ -306,8 +306,8 @@ namespace BatteryStatus
                 if(buttonPhoneRemove != null)
                     this.ApplicationBar.Buttons.Remove(buttonPhoneRemove);
 
-                // The history flag stops a second button from being added on repeat visits.
-                if (Convert.ToBoolean(settings["keepHistory"]) && !history)
+                // The hasHistoryButton flag stops a second button from being added on repeat visits.
+                if (Convert.ToBoolean(settings["keepHistory"]) && !hasHistoryButton)
                 {
                     // History button
                     ApplicationBarIconButton buttonHistory = new ApplicationBarIconButton(new Uri("/Images/history.png", UriKind.Relative));
@@ -316,7 +316,7 @@ namespace BatteryStatus
                     this.ApplicationBar.Buttons.Add(buttonHistory);
                 }
 
-                if (Convert.ToBoolean(settings["phoneInfo"]) && !phoneInfo)
+                if (Convert.ToBoolean(settings["phoneInfo"]) && !hasPhoneInfoButton)
                 {
                     ApplicationBarIconButton buttonPhoneInfo = new ApplicationBarIconButton(new Uri("/Images/phoneInfo.png", UriKind.Relative));
                     buttonPhoneInfo.Text = AppResources.phoneInfo;
