@@ -55,8 +55,7 @@ namespace BatteryStatus
         // Navigation failure
         private void RootFrame_NavigationFailed(object sender, NavigationFailedEventArgs e)
         {
-            Exception exception = e.Exception;
-            LittleWatson.ReportException(exception, "Unhandled Exception Error");
+            LittleWatson.ReportException(e.Exception, "Unhandled Exception Error");
 
             if (Debugger.IsAttached)
             {
@@ -67,9 +66,8 @@ namespace BatteryStatus
         // Unhandled exceptions
         private void Application_UnhandledException(object sender, ApplicationUnhandledExceptionEventArgs e)
         {
-            Exception exception = e.ExceptionObject;
             // e.Handled stays false, so the app still closes after the report.
-            LittleWatson.ReportException(exception, "Unhandled Exception Error");
+            LittleWatson.ReportException(e.ExceptionObject, "Unhandled Exception Error");
 
             if (Debugger.IsAttached)
             {
