@@ -42,7 +42,7 @@ namespace Helpers
 
             // The first entry in ActiveTiles is the application's primary tile, so the home tile
             // is updated even when the user has pinned no secondary tiles.
-            ShellTile TileToFind = ShellTile.ActiveTiles.FirstOrDefault();
+            ShellTile primaryTile = ShellTile.ActiveTiles.FirstOrDefault();
 
             int percent = getCharge();
             int voltage = getVoltage();
@@ -103,7 +103,7 @@ namespace Helpers
                 BackContent = newTileTitle,
                 BackTitle = chargeState
             };
-            TileToFind.Update(tileData);
+            primaryTile.Update(tileData);
           
             // The reading taken for the tile is reused, so the history sample matches what the
             // tile shows.
