@@ -47,8 +47,8 @@ namespace JalvoZa
 
         public const double ROUNDING_OFF_ERROR_LIMIT = 2;
         /// <summary>
-        /// Multiply, round and divide by 1000 to keep three decimal places of zoom, e.g. 1.23456
-        /// becomes 1.235.
+        /// Multiply, cut to an int and divide by 1000 to keep three decimal places of zoom, e.g.
+        /// 1.23456 becomes 1.234.
         /// </summary>
         public const double ZOOM_ROUNDING_OFF = 1000.0;
         public const double ZOOM_PRECISION_LIMIT = 0.001;

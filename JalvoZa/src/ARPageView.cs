@@ -190,7 +190,7 @@ namespace JalvoZa
             set { _mZoomLevel = value; }
         }
 
-        private double _mPageSeparatorWidth = 4.0;
+        private double _mPageSeparatorWidth = ARConstants.INITIAL_PAGE_SEPARATOR_WIDTH;
         private double _mZoomLevel;
 
         private double mMinZoomLevel;
@@ -271,12 +271,12 @@ namespace JalvoZa
         /// </summary>
         int getOffscreenWidthFromScreenWidth(int screenWidth)
         {
-            return (int)Math.Round(screenWidth * 1.5);
+            return (int)Math.Round(screenWidth * ARConstants.OFFSCREEN_TO_SCREEN_FACTOR);
         }
 
         int getOffscreenHeightFromScreenHeight(int screenHeight)
         {
-            return (int)Math.Round(screenHeight * 1.5);
+            return (int)Math.Round(screenHeight * ARConstants.OFFSCREEN_TO_SCREEN_FACTOR);
         }
 
         /// <summary>
@@ -331,7 +331,7 @@ namespace JalvoZa
             // This timer waits 300 ms for scrolling to stop. onScrollChangedXY restarts it on
             // every offset change, so the engine redraws only once, after the last change.
             mScrollStopTimer = new DispatcherTimer();
-            mScrollStopTimer.Interval = TimeSpan.FromMilliseconds(300);
+            mScrollStopTimer.Interval = TimeSpan.FromMilliseconds(ARConstants.SCROLL_WAIT_TIME);
             mScrollStopTimer.Tick += new EventHandler(scrollStopEvent);
             mScrollStopTimer.Stop();
 
@@ -343,7 +343,7 @@ namespace JalvoZa
             //Initialising the timer used to show the Page Number Overlay and the
             //Title And Bottom Bar
             mPanDetectTimer = new DispatcherTimer();
-            mPanDetectTimer.Interval = TimeSpan.FromMilliseconds(300);
+            mPanDetectTimer.Interval = TimeSpan.FromMilliseconds(ARConstants.PAN_DETECT_WAIT_TIME);
             mPanDetectTimer.Tick += new EventHandler(showUIElems);
             mPanDetectTimer.Stop();
 
@@ -430,7 +430,7 @@ namespace JalvoZa
             {
                 // The window must exist before anything else, because every later engine call
                 // passes mARWin.
-                mARComInterface.createARWindow(262f, (int)mScreenWidth, (int)mScreenHeight,
+                mARComInterface.createARWindow(ARConstants.SCREEN_DPI, (int)mScreenWidth, (int)mScreenHeight,
                     mSurface.getOffscreenWidth(), mSurface.getOffscreenHeight(), out mARWin);
 
                 if (ARConstants.SHOW_LOGS) { }
@@ -497,7 +497,7 @@ namespace JalvoZa
                     if (ARConstants.SHOW_LOGS) { }
                     // The separator is kept in document units so it stays 4 pixels on screen: at
                     // zoom 0.5 it is 8 units, and 8 × 0.5 = 4 pixels.
-                    mPageSeparatorWidth = 4.0 / mZoomLevel;
+                    mPageSeparatorWidth = ARConstants.INITIAL_PAGE_SEPARATOR_WIDTH / mZoomLevel;
                     paintEmptyPages(true);
                     // When a file is being restored, the zoom limits are not reset here.
                     if (null == App.sFileNameToRestore)
@@ -616,11 +616,11 @@ namespace JalvoZa
 
             //These code rows are used to avoid rounding off errors when Zoom Levels  
             //are multiplied.
-            double tempCurZoomLevel = (int)(mZoomLevel * 1000) / 1000.0;
+            double tempCurZoomLevel = (int)(mZoomLevel * ARConstants.ZOOM_ROUNDING_OFF) / ARConstants.ZOOM_ROUNDING_OFF;
             // Each level is cut to three decimals before comparing, so 1.99999 and 2.0001 become
             // 1.999 and 2.000 and do not look like different levels.
-            double tempMaxZoomLevel = (int)(mMaxZoomLevel * 1000) / 1000.0;
-            double tempMinZoomLevel = (int)(mMinZoomLevel * 1000) / 1000.0;
+            double tempMaxZoomLevel = (int)(mMaxZoomLevel * ARConstants.ZOOM_ROUNDING_OFF) / ARConstants.ZOOM_ROUNDING_OFF;
+            double tempMinZoomLevel = (int)(mMinZoomLevel * ARConstants.ZOOM_ROUNDING_OFF) / ARConstants.ZOOM_ROUNDING_OFF;
 
             if (tempCurZoomLevel > tempMinZoomLevel)
             {
@@ -665,12 +665,12 @@ namespace JalvoZa
         /// </summary>
         internal Boolean canScrollDown()
         {
-            return (2.0 < (mCanvas.Height - (mScrollViewer.VerticalOffset + getScreenHeight())));
+            return (ARConstants.ROUNDING_OFF_ERROR_LIMIT < (mCanvas.Height - (mScrollViewer.VerticalOffset + getScreenHeight())));
         }
 
         internal Boolean canScrollUp()
         {
-            return (mScrollViewer.VerticalOffset > 2.0);
+            return (mScrollViewer.VerticalOffset > ARConstants.ROUNDING_OFF_ERROR_LIMIT);
         }
 
         internal void setImagePosition(double xPos, double yPos)
@@ -981,7 +981,7 @@ namespace JalvoZa
             {
                 // With no engine window, fixed defaults are returned: mode 2, zoom 1 and position
                 // 0,0.
-                zoomMode = 2;
+                zoomMode = (int)App.PDFZoomMode.FIXED_ZOOM;
                 zoomLevel = 1.0;
                 xPos = 0;
                 yPos = 0;
@@ -1075,7 +1075,7 @@ namespace JalvoZa
                     // The double tap toggles. Above the minimum it goes back to the minimum; at
                     // the minimum it goes to the double-tap level. The target is a ratio of the
                     // current zoom: min 0.5 at zoom 1.0 gives 0.5.
-                    if ((mZoomLevel - mMinZoomLevel) > 0.001)
+                    if ((mZoomLevel - mMinZoomLevel) > ARConstants.ZOOM_PRECISION_LIMIT)
                     {
                         targetZoomLevel = mMinZoomLevel / mZoomLevel;
                     }
@@ -1119,7 +1119,7 @@ namespace JalvoZa
             // Straight-line distance; touches up to 50 pixels apart count as the same spot.
             double tempVar = Math.Sqrt((secondPoint.X - firstPoint.X) * (secondPoint.X - firstPoint.X) + (secondPoint.Y - firstPoint.Y) * (secondPoint.Y - firstPoint.Y));
             if (ARConstants.SHOW_LOGS) { }
-            return (tempVar <= 50.0);
+            return (tempVar <= ARConstants.MAX_DISTANCE_BETWEEN_TAPS);
         }
 
         //Manages Pinch in Pinch Out requests
@@ -1198,9 +1198,9 @@ namespace JalvoZa
                 if (ARConstants.SHOW_LOGS) { }
                 //These code rows are used to avoid rounding off errors when Zoom Levels
                 //are multiplied.
-                double tempCurZoomLevel = (int)(mZoomLevel * 1000) / 1000.0;
-                double tempMaxZoomLevel = (int)(mMaxZoomLevel * 1000) / 1000.0;
-                double tempMinZoomLevel = (int)(mMinZoomLevel * 1000) / 1000.0;
+                double tempCurZoomLevel = (int)(mZoomLevel * ARConstants.ZOOM_ROUNDING_OFF) / ARConstants.ZOOM_ROUNDING_OFF;
+                double tempMaxZoomLevel = (int)(mMaxZoomLevel * ARConstants.ZOOM_ROUNDING_OFF) / ARConstants.ZOOM_ROUNDING_OFF;
+                double tempMinZoomLevel = (int)(mMinZoomLevel * ARConstants.ZOOM_ROUNDING_OFF) / ARConstants.ZOOM_ROUNDING_OFF;
 
                 //Code Snippet to reset scale when user tries to zoom beyond ZoomLevel limits.
                 if ((((tempCurZoomLevel >= tempMaxZoomLevel) && (mCurrentScale > 1))) ||
