@@ -12,11 +12,11 @@ namespace JalvoZa
         public const string ComGuid = "4710FD44-5DFD-4e2e-AFDF-692AAAAEB749";
         public const string ComAssemblyName = "JalvoZaDLL.dll";
 
-        public readonly static Color GUTTER_COLOR = Color.FromArgb((byte)255, (byte)140, (byte)140, (byte)140);
+        public readonly static Color GUTTER_COLOR = Color.FromArgb(255, 140, 140, 140);
 
-        public readonly static Color SCROLLTHUMB_COLOR = Color.FromArgb((byte)187, (byte)17, (byte)17, (byte)17);
+        public readonly static Color SCROLLTHUMB_COLOR = Color.FromArgb(187, 17, 17, 17);
 
-        public readonly static Color BRANDING_STRIP_END_COLOR = Color.FromArgb((byte)255, (byte)176, (byte)0, (byte)0);
+        public readonly static Color BRANDING_STRIP_END_COLOR = Color.FromArgb(255, 176, 0, 0);
         public const string ApplicationGUID = "BC4F319A-9A9A-DF11-A490-00237DE2DB9E";
 
         /// <summary>

@@ -117,8 +117,8 @@ namespace JalvoZa
                    mGchBitmapPixels = GCHandle.Alloc(mWBitmap.Pixels, GCHandleType.Pinned);
                		}
 
-					pixels = (IntPtr)mGchPixels.AddrOfPinnedObject();
-					ptrToBitmapPixels = (IntPtr)mGchBitmapPixels.AddrOfPinnedObject();
+					pixels = mGchPixels.AddrOfPinnedObject();
+					ptrToBitmapPixels = mGchBitmapPixels.AddrOfPinnedObject();
 					pixelSize = 4;
 					mWBitmap.Pixels.CopyTo(mPixels,0);
              }
@@ -142,7 +142,7 @@ namespace JalvoZa
                     }
                 };
 
-                visibleAreaRect.Measure(new Size((float)(xMax - xMin), (float)(yMax - yMin)));
+                visibleAreaRect.Measure(new Size(xMax - xMin, yMax - yMin));
                 visibleAreaRect.Arrange(new Rect(new Point(), visibleAreaRect.DesiredSize));
                 this.mWBitmap.Render(visibleAreaRect, null);
                 this.mWBitmap.Invalidate();
@@ -430,7 +430,7 @@ namespace JalvoZa
             {
                 // The window must exist before anything else, because every later engine call
                 // passes mARWin.
-                mARComInterface.createARWindow(ARConstants.SCREEN_DPI, (int)mScreenWidth, (int)mScreenHeight,
+                mARComInterface.createARWindow(ARConstants.SCREEN_DPI, mScreenWidth, mScreenHeight,
                     mSurface.getOffscreenWidth(), mSurface.getOffscreenHeight(), out mARWin);
 
                 if (ARConstants.SHOW_LOGS) { }

@@ -74,7 +74,7 @@ namespace JalvoZa
 				// Phone-specific initialization
 				InitializePhoneApplication();
 
-				(RootFrame as Frame).Navigating += RootFrame_Navigating;
+				RootFrame.Navigating += RootFrame_Navigating;
 			}
 		}
 
