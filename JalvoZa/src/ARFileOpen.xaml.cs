@@ -130,7 +130,7 @@ namespace JalvoZa
 				// the help pdf was already open when user hit the help button, 
 				// in which case, during re-add JalvoZa's internal File::open() would return 0;
 				// But, this is a very rare occurance, hence ignoring that possibility.
-				if (originalFilePath.Contains("BC4F319A-9A9A-DF11-A490-00237DE2DB9E"))
+				if (originalFilePath.Contains(ARConstants.ApplicationGUID))
 					return originalFilePath;
 
 				// Runs only when the name already exists and the source is not already under the

@@ -84,10 +84,8 @@ namespace JalvoZa
 			FileViewer.Initialize();
 
 			// Register JalvoZa ActiveX
-			UInt32 res = ComBridge.RegisterComDll("JalvoZaDLL.dll",
-				new Guid("4710FD44-5DFD-4e2e-AFDF-692AAAAEB749"));
-
-			return res;
+			return ComBridge.RegisterComDll(ARConstants.ComAssemblyName,
+				new Guid(ARConstants.ComGuid));
 		}
 
 		/// <summary>
