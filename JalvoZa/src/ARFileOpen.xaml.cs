@@ -179,11 +179,11 @@ namespace JalvoZa
 				// We need to escape any '#' symbol in the file path, else JalvoZa will treat it as 
 				// an anchor (page 1) in the doc and will not open the doc.
 
-				string base64EncodedPath = System.Net.HttpUtility.UrlEncode(filePath);
+				string encodedPath = System.Net.HttpUtility.UrlEncode(filePath);
 
 				// Opens the viewer with the encoded path in the query string, which the Navigating
 				// redirect in App does not match.
-				NavigationService.Navigate(new Uri("/JalvoZa.xaml?file=" + base64EncodedPath, UriKind.RelativeOrAbsolute));
+				NavigationService.Navigate(new Uri("/JalvoZa.xaml?file=" + encodedPath, UriKind.RelativeOrAbsolute));
 			}
 		}
 

@@ -1117,9 +1117,9 @@ namespace JalvoZa
         {
             if (ARConstants.SHOW_LOGS) { }
             // Straight-line distance; touches up to 50 pixels apart count as the same spot.
-            double tempVar = Math.Sqrt((secondPoint.X - firstPoint.X) * (secondPoint.X - firstPoint.X) + (secondPoint.Y - firstPoint.Y) * (secondPoint.Y - firstPoint.Y));
+            double distance = Math.Sqrt((secondPoint.X - firstPoint.X) * (secondPoint.X - firstPoint.X) + (secondPoint.Y - firstPoint.Y) * (secondPoint.Y - firstPoint.Y));
             if (ARConstants.SHOW_LOGS) { }
-            return (tempVar <= ARConstants.MAX_DISTANCE_BETWEEN_TAPS);
+            return (distance <= ARConstants.MAX_DISTANCE_BETWEEN_TAPS);
         }
 
         //Manages Pinch in Pinch Out requests
