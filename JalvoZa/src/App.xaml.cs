@@ -106,8 +106,8 @@ namespace JalvoZa
 		// This code will not execute when the application is first launched
 		private void Application_Activated(object sender, ActivatedEventArgs e)
 		{
-			string dblString = null;
-			object objTemp = null;
+			string stateText = null;
+			object stateValue = null;
 
 			// Initialize the restore values to default
 			sErrorString = null;
@@ -132,10 +132,10 @@ namespace JalvoZa
 			{
 				// Each key is read in its own try so a failure on one key does not discard the
 				// others.
-				objTemp = PhoneApplicationService.Current.State["sErrorString"];
-				if (objTemp != null)
+				stateValue = PhoneApplicationService.Current.State["sErrorString"];
+				if (stateValue != null)
 				{
-					sErrorString = objTemp as string;
+					sErrorString = stateValue as string;
 				}
 			}
 			catch (Exception)
@@ -146,10 +146,10 @@ namespace JalvoZa
 
 			try
 			{
-				objTemp = PhoneApplicationService.Current.State["sFileNameToRestore"];
-				if (objTemp != null)
+				stateValue = PhoneApplicationService.Current.State["sFileNameToRestore"];
+				if (stateValue != null)
 				{
-					sFileNameToRestore = objTemp as string;
+					sFileNameToRestore = stateValue as string;
 				}
 			}
 			catch (Exception)
@@ -162,36 +162,36 @@ namespace JalvoZa
 			try
 			{
 				// AFCore
-				objTemp = PhoneApplicationService.Current.State["sMatrixA"];
-				if (objTemp != null)
+				stateValue = PhoneApplicationService.Current.State["sMatrixA"];
+				if (stateValue != null)
 				{
-					dblString = objTemp as string;
-					if (dblString != null)
+					stateText = stateValue as string;
+					if (stateText != null)
 					{
 						// Values are stored as strings from ToString and parsed with the current
 						// culture; a culture change between save and restore can make Parse throw,
 						// which the catch turns into defaults.
-						sMatrixA = Double.Parse(dblString);
+						sMatrixA = Double.Parse(stateText);
 					}
 				}
 
-				objTemp = PhoneApplicationService.Current.State["sMatrixE"];
-				if (objTemp != null)
+				stateValue = PhoneApplicationService.Current.State["sMatrixE"];
+				if (stateValue != null)
 				{
-					dblString = objTemp as string;
-					if (dblString != null)
+					stateText = stateValue as string;
+					if (stateText != null)
 					{
-						sMatrixE = Double.Parse(dblString);
+						sMatrixE = Double.Parse(stateText);
 					}
 				}
 
-				objTemp = PhoneApplicationService.Current.State["sMatrixF"];
-				if (objTemp != null)
+				stateValue = PhoneApplicationService.Current.State["sMatrixF"];
+				if (stateValue != null)
 				{
-					dblString = objTemp as string;
-					if (dblString != null)
+					stateText = stateValue as string;
+					if (stateText != null)
 					{
-						sMatrixF = Double.Parse(dblString);
+						sMatrixF = Double.Parse(stateText);
 					}
 				}
 			}
@@ -206,13 +206,13 @@ namespace JalvoZa
 			{
 				// The zoom mode is stored as a string too, which is why it goes through a string
 				// cast and Int32.Parse.
-				objTemp = PhoneApplicationService.Current.State["sZoomMode"];
-				if (objTemp != null)
+				stateValue = PhoneApplicationService.Current.State["sZoomMode"];
+				if (stateValue != null)
 				{
-					dblString = objTemp as string;
-					if (dblString != null)
+					stateText = stateValue as string;
+					if (stateText != null)
 					{
-						sZoomMode = Int32.Parse(dblString);
+						sZoomMode = Int32.Parse(stateText);
 					}
 				}
 			}
