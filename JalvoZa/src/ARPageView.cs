@@ -58,7 +58,6 @@ namespace JalvoZa
             
             internal SLSurface(int width, int height)
             {
-                if(ARConstants.SHOW_LOGS) { }
                 mSurfaceWidth = width;
                 mSurfaceHeight = height;
 
@@ -225,7 +224,6 @@ namespace JalvoZa
         /// </summary>
         internal ARPageView(JalvoZa parent, IARComInterface arComInterface, double screenWidth, double screenHeight)
         {
-            if (ARConstants.SHOW_LOGS) { }
             mJalvoZa = parent;
             InitializeComponent();
             InitializePageView(arComInterface);
@@ -285,7 +283,6 @@ namespace JalvoZa
         /// </summary>
         void ResizePageView(double screenWidth, double screenHeight)
         {
-            if (ARConstants.SHOW_LOGS) { }
             mScreenWidth = (int)screenWidth;
             mScreenHeight = (int)screenHeight;
             int surfaceWidth = getOffscreenWidthFromScreenWidth(mScreenWidth);
@@ -299,7 +296,6 @@ namespace JalvoZa
 
         internal void InitializePageView(IARComInterface arComInterface)
         {
-            if (ARConstants.SHOW_LOGS) { }
             mARComInterface = arComInterface;
 
             SolidColorBrush gutterBrush = new SolidColorBrush();
@@ -424,7 +420,6 @@ namespace JalvoZa
 
         internal void openDocument()
         {
-            if (ARConstants.SHOW_LOGS) { }
             mAlreadyLoaded = true;
             if (mARComInterface != null)
             {
@@ -432,8 +427,6 @@ namespace JalvoZa
                 // passes mARWin.
                 mARComInterface.createARWindow(ARConstants.SCREEN_DPI, mScreenWidth, mScreenHeight,
                     mSurface.getOffscreenWidth(), mSurface.getOffscreenHeight(), out mARWin);
-
-                if (ARConstants.SHOW_LOGS) { }
 
                 if (mJalvoZa.mCurrentDocPath != null)
                 {
@@ -448,8 +441,6 @@ namespace JalvoZa
                     mARComInterface.openDocument(mARWin, "<SERIAL_NUMBER>",
                                                          mJalvoZa.mCurrentDocPath, out mNumPages);
                     mOpeningDocument = false;
-
-                    if (ARConstants.SHOW_LOGS) { }
                 }
 
                 // The application may have been asked to exit while the open call was blocking; in
@@ -489,12 +480,9 @@ namespace JalvoZa
                                                          ptrPageWidthArray,
                                                          ptrPageHeightArray);
 
-                    if (ARConstants.SHOW_LOGS) { }
-
                     // The page count is read again from the engine after the sizes are filled;
                     // later code uses this value.
                     mARComInterface.getNumPages(mARWin, out mNumPages);
-                    if (ARConstants.SHOW_LOGS) { }
                     // The separator is kept in document units so it stays 4 pixels on screen: at
                     // zoom 0.5 it is 8 units, and 8 × 0.5 = 4 pixels.
                     mPageSeparatorWidth = ARConstants.INITIAL_PAGE_SEPARATOR_WIDTH / mZoomLevel;
@@ -549,16 +537,13 @@ namespace JalvoZa
             // An orientation change is allowed only once the engine window exists.
             if ((null == mARComInterface) || (IntPtr.Zero == mARWin))
             {
-                if (ARConstants.SHOW_LOGS) { }
                 return false;
             }
-            if (ARConstants.SHOW_LOGS) { }
             return true;
         }
 
         internal void orientationChanged(double newWidth, double newHeight)
         {
-            if (ARConstants.SHOW_LOGS) { }
             if ((null == mJalvoZa) || (null == mARComInterface) || (IntPtr.Zero == mARWin))
             {
                 return;
@@ -594,7 +579,6 @@ namespace JalvoZa
                 mCanvas.Height = getScreenHeight();
             }
             mCanvas.Width = newWidth;
-            if (ARConstants.SHOW_LOGS) { }
         }
 
         internal void updateApplicationBarIconState(bool resetZoomLevels)
@@ -675,7 +659,6 @@ namespace JalvoZa
 
         internal void setImagePosition(double xPos, double yPos)
         {
-            if (ARConstants.SHOW_LOGS) { }
             Canvas.SetLeft(mSurface.mImage, xPos);
             Canvas.SetTop(mSurface.mImage, yPos);
         }
@@ -687,10 +670,8 @@ namespace JalvoZa
         /// </summary>
         internal void setScrollPosition(int xPos, int yPos)
         {
-            if (ARConstants.SHOW_LOGS) { }
             mLastScrollPosY = yPos;
             mLastScrollPosX = xPos;
-            if (ARConstants.SHOW_LOGS) { }
             // Layout is updated first so the canvas has its new size; otherwise the ScrollViewer
             // may cut the offset to the old extent.
             mScrollViewer.UpdateLayout();
@@ -702,13 +683,10 @@ namespace JalvoZa
             {
                 mScrollViewer.ScrollToHorizontalOffset(xPos);
             }
-
-            if (ARConstants.SHOW_LOGS) { }
         }
 
         internal void scrollAndDrawAtNewLocation(double xPos, double yPos)
         {
-            if (ARConstants.SHOW_LOGS) { }
             if ((null == mJalvoZa) || (null == mARComInterface) || (IntPtr.Zero == mARWin))
             {
                 return;
@@ -771,8 +749,6 @@ namespace JalvoZa
             {
                 return;
             }
-
-            if (ARConstants.SHOW_LOGS) { }
 
             // Stopping and restarting the timer starts the full 300 ms wait again after each
             // change.
@@ -988,12 +964,10 @@ namespace JalvoZa
                 return;
             }
             mARComInterface.getRestoreState(mARWin, out zoomMode, out zoomLevel, out xPos, out yPos);
-            if (ARConstants.SHOW_LOGS) { }
         }
 
         internal void setRestoreState(int zoomMode, double zoomLevel, double xPos, double yPos)
         {
-            if (ARConstants.SHOW_LOGS) { }
             mARComInterface.setRestoreState(mARWin, zoomMode, zoomLevel, xPos, yPos);
         }
 
@@ -1059,7 +1033,6 @@ namespace JalvoZa
         private void manipulationStarted(object sender, ManipulationStartedEventArgs e)
         {
             //Handling the page zoom level touching it using finger tips zoom
-            if (ARConstants.SHOW_LOGS) { }
 
             // If the timer is still running, a second touch has come within 300 ms of the first.
             // If it is also within 50 pixels of the first touch, it counts as a double tap.
@@ -1067,7 +1040,6 @@ namespace JalvoZa
             {
                 if (pointsAreNearby(mFirstTapPoint, e.ManipulationOrigin))
                 {
-                    if (ARConstants.SHOW_LOGS) { }
                     mPanDetectTimer.Stop();
                     Point zoomPoint = new Point(e.ManipulationOrigin.X, e.ManipulationOrigin.Y);
                     double targetZoomLevel = 1.0;
@@ -1115,22 +1087,18 @@ namespace JalvoZa
 
         private Boolean pointsAreNearby(Point firstPoint, Point secondPoint)
         {
-            if (ARConstants.SHOW_LOGS) { }
             // Straight-line distance; touches up to 50 pixels apart count as the same spot.
             double distance = Math.Sqrt((secondPoint.X - firstPoint.X) * (secondPoint.X - firstPoint.X) + (secondPoint.Y - firstPoint.Y) * (secondPoint.Y - firstPoint.Y));
-            if (ARConstants.SHOW_LOGS) { }
             return (distance <= ARConstants.MAX_DISTANCE_BETWEEN_TAPS);
         }
 
         //Manages Pinch in Pinch Out requests
         private void manipulationDelta(object sender, ManipulationDeltaEventArgs e)
         {
-            if (ARConstants.SHOW_LOGS) { }
             // Any movement cancels a pending double tap and the delayed UI display.
             mPanDetectTimer.Stop();
             //Next few lines of code snippet refined the Manipulation Delta Scale.
             double workingScale = Math.Abs((e.CumulativeManipulation.Scale.X + e.CumulativeManipulation.Scale.Y) / 2);
-            if (ARConstants.SHOW_LOGS) { }
             // Orientation is locked to the current one during a pinch, so the screen cannot rotate
             // under the gesture; manipulationCompleted unlocks it.
             if (0 != workingScale)
@@ -1152,7 +1120,6 @@ namespace JalvoZa
                     mPivotPoint = new Point(e.ManipulationOrigin.X, e.ManipulationOrigin.Y);
                     mImageScaleTransform.CenterX = mPivotPoint.X;
                     mImageScaleTransform.CenterY = mPivotPoint.Y;
-                    if (ARConstants.SHOW_LOGS) { }
                     showEmptyPages(false);
                     mPinchZoomOccured = true;
                 }
@@ -1169,20 +1136,16 @@ namespace JalvoZa
                 }
                 mCurrentScale = modifiedScale;
 
-                if (ARConstants.SHOW_LOGS) { }
-
                 // The preview may go up to 20% past the maximum or down to 20% below the minimum.
                 // It is then clamped, and manipulationCompleted decides whether the zoom is
                 // applied.
                 if ((workingScale > 1) && (mCurrentScale > (mMaxScale * (ZOOM_IN_BOUNCE_FACTOR)))) // Adding Bounce effect
                 {
                     mCurrentScale = mMaxScale * (ZOOM_IN_BOUNCE_FACTOR);
-                    if (ARConstants.SHOW_LOGS) { }
                 }
                 else if ((workingScale < 1) && (mCurrentScale < (mMinScale * (ZOOM_OUT_BOUNCE_FACTOR))))  // Adding Bounce effect
                 {
                     mCurrentScale = mMinScale * (ZOOM_OUT_BOUNCE_FACTOR);
-                    if (ARConstants.SHOW_LOGS) { }
                 }
 
                 mImageScaleTransform.ScaleX = mCurrentScale;
@@ -1195,7 +1158,6 @@ namespace JalvoZa
         {
             if (mPinchZoomOccured == true)
             {
-                if (ARConstants.SHOW_LOGS) { }
                 //These code rows are used to avoid rounding off errors when Zoom Levels
                 //are multiplied.
                 double tempCurZoomLevel = (int)(mZoomLevel * ARConstants.ZOOM_ROUNDING_OFF) / ARConstants.ZOOM_ROUNDING_OFF;
