@@ -9,7 +9,6 @@ using System.Windows.Media.Imaging;
 using Microsoft.Phone.Scheduler;
 using Coding4Fun.Phone.Controls;
 using System.Collections.Generic;
-using System.Globalization;
 using Helpers;
 using System.Xml.Linq;
 using System.Linq;
